@@ -1,0 +1,221 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Turns mouse presses into swipe and click events. The events are static, so every subscriber
+/// hears every Swipe instance.
+/// </summary>
+public class Swipe : MonoBehaviour {
+    public delegate void DoSwipe();
+
+    public static event DoSwipe OnSwipeUp;
+    public static event DoSwipe OnSwipeDown;
+    public static event DoSwipe OnSwipeLeft;
+    public static event DoSwipe OnSwipeRight;
+    public static event DoSwipe OnSwipeClick;
+
+    private Vector2 currentPos;
+    private bool activeInput;
+
+    void Start ()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        DirectionAngleInput();
+
+    }
+
+    private void DirectionAngleInput()
+    {
+        // A press stores the start point in screen pixels and arms the press for one swipe.
+        if (Input.GetMouseButtonDown(0))
+        {
+            currentPos = Input.mousePosition;
+            activeInput = true;
+        }
+        // A swipe is recognised once the pointer moves more than 20 pixels. The x offset is
+        // checked before the y offset, and the direction inside each branch comes from GetAngle.
+        if (Input.GetMouseButton(0) && activeInput)
+        {
+            float f = GetAngle(currentPos, Input.mousePosition);
+
+            if (Input.mousePosition.x - currentPos.x > 20)
+            {
+                if (f < 45 && f > -45)
+                {
+                    Right();
+                    activeInput = false;
+                }
+                else if (f >= 45)
+                {
+                    Up();
+                    activeInput = false;
+                }
+                else if (f <= -45)
+                {
+                    // This branch leaves activeInput set, so Down fires again every frame the
+                    // pointer stays in this region.
+                    Down();
+
+                }
+            }
+            else if (Input.mousePosition.x - currentPos.x < -20)
+            {
+                if (f < 45 && f > -45)
+                {
+                    Left();
+                    activeInput = false;
+
+                }
+                else if (f >= 45)
+                {
+                    Down();
+
+                }
+                else if (f <= -45)
+                {
+                    Up();
+                    activeInput = false;
+                }
+            }
+            else if (Input.mousePosition.y - currentPos.y > 20)
+            {
+                if (Input.mousePosition.x - currentPos.x > 0)
+                {
+                    if (f > 45 && f <= 90)
+                    {
+                        Up();
+                        activeInput = false;
+                    }
+                    else if (f <= 45 && f >= -45)
+                    {
+                        Right();
+                        activeInput = false;
+                    }
+                }
+                else if (Input.mousePosition.x - currentPos.x < 0)
+                {
+                    if (f < -45 && f >= -89)
+                    {
+                        Up();
+                        activeInput = false;
+                    }
+                    else if (f >= -45)
+                    {
+                        Left();
+                        activeInput = false;
+                    }
+                }
+
+            }
+            else if (Input.mousePosition.y - currentPos.y < -20)
+            {
+                if (Input.mousePosition.x - currentPos.x > 0)
+                {
+                    if (f > -89 && f < -45)
+                    {
+                        Down();
+                        activeInput = false;
+                    }
+                    else if (f >= -45)
+                    {
+                        Right();
+                        activeInput = false;
+                    }
+                }
+                else if (Input.mousePosition.x - currentPos.x < 0)
+                {
+                    if (f > 45 && f < 89)
+                    {
+                        Down();
+                        activeInput = false;
+                    }
+                    else if (f <= 45)
+                    {
+                        Left();
+                        activeInput = false;
+                    }
+                }
+            }
+        }
+        //CLICK
+        if (Input.GetMouseButtonUp(0))
+        {
+            activeInput = false;
+            Vector2 _currentPos = Camera.main.ScreenToWorldPoint(currentPos);
+            Vector2 _endpos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            if (Vector2.Distance(_currentPos,_endpos)<0.5f)
+            {
+                Click();
+            }
+        }
+        
+    }
+
+    /// <summary>
+    /// Returns the slope angle in degrees, from -90 to 90, of the line between the two points. For
+    /// example, (0,0) to (10,10) gives 45, and (0,0) to (-10,10) gives -45. Zero x change gives
+    /// ±90, or NaN when y change is also zero.
+    /// </summary>
+    public static float GetAngle(Vector3 form, Vector3 to)
+    {
+        Vector3 v3 = Vector3.zero;
+        v3.x = to.x;
+        v3.y = form.y;
+
+        float h = (to.y - v3.y);
+        float d = (v3.x - form.x);
+
+        float aTan = h / d;
+
+        return RadToDegree(Mathf.Atan(aTan));
+
+    }
+
+    public static float RadToDegree(float radius)
+    {
+        // For example, π radians gives 180.
+        return 180 * radius / Mathf.PI;
+
+    }
+
+    private void Right()
+    {
+        if (OnSwipeRight != null)
+        {
+            OnSwipeRight();
+        }
+    }
+    private void Left()
+    {
+        if (OnSwipeLeft != null)
+        {
+            OnSwipeLeft();
+        }
+    }
+    private void Up()
+    {
+        if (OnSwipeUp != null)
+        {
+            OnSwipeUp();
+        }
+    }
+    private void Down()
+    {
+        if (OnSwipeDown != null)
+        {
+            OnSwipeDown();
+        }
+    }
+    private void Click()
+    {
+        if (OnSwipeClick != null)
+        {
+            OnSwipeClick();
+        }
+    }
+}
