@@ -34,7 +34,7 @@ public class ControllerFreePlay : GameController
 
     public override void CarPassed()
     {
-        if (currentGameState == GameState.CARPASSED)
+        if (currentGameState == GameState.gameGoing)
         {
             currentCarCount++;
 

@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 using UnityEngine.UI;
+using Difficulty = MapItem.Difficulty;
+using OBTAVEL;
 
 
 public class GameController : MonoBehaviour {

@@ -23,7 +23,7 @@ public class MapButtons : MonoBehaviour
     }
   }
 
-  public void SetSelectedArrow(Image selectedArrow)
+  public void SetSelectedArrow(Image selectedArrow = null)
   {
     // Hides the previously selected arrow first; Unity's implicit bool check also skips it when
     // null or its object was destroyed.

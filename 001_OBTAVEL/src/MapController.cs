@@ -152,9 +152,8 @@ public class MapController : MonoBehaviour
         int lastLevelNumber = PlayerPrefs.GetInt("LastLevel");
         if (Rotor.instance)
         {
-            // The Rotor bound is exclusive while the MapScroller bound below includes the last
-            // item.
-            if (lastLevelNumber > 0 && lastLevelNumber < Rotor.instance.list_MapLevelsGroup.Count)
+            // Same bounds as the MapScroller below, so both start on the same group.
+            if (lastLevelNumber > 0 && lastLevelNumber <= Rotor.instance.list_MapLevelsGroup.Count)
             {
                 Rotor.instance.SetStartParams(lastLevelNumber - 1);
             }

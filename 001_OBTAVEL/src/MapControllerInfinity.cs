@@ -14,9 +14,8 @@ public class MapControllerInfinity : MapController
     public override void SetLevelNumber()
     {
         int lastLevelNumber = PlayerPrefs.GetInt("LastLevel");
-        // Upper bound is exclusive here, unlike the base class, so the last item is never chosen
-        // as start; that case falls back to 0.
-        if (lastLevelNumber > 0 && lastLevelNumber < MapScroller.instance.list_MapItem.Count)
+        // Out of range falls back to the first item.
+        if (lastLevelNumber > 0 && lastLevelNumber <= MapScroller.instance.list_MapItem.Count)
         {
             MapScroller.instance.SetStartLevel(lastLevelNumber - 1);
         }

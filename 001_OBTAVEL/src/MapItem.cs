@@ -119,11 +119,13 @@ public class MapItem : MonoBehaviour
     void OnEnable()
     {
         OnSelectEvent += MapItem_OnSelectEvent;
+        Rotor.OnRotorLevelFocus += Rotor_OnRotorLevelFocus;
     }
 
     void OnDisable()
     {
         OnSelectEvent -= MapItem_OnSelectEvent;
+        Rotor.OnRotorLevelFocus -= Rotor_OnRotorLevelFocus;
     }
 
     void Rotor_OnRotorLevelFocus(MapLevelsGroup _MapLevelsGroup, int _levelNumber, Difficulty currentHard)
@@ -224,9 +226,8 @@ public class MapItem : MonoBehaviour
                 break;
 
             case Difficulty.Medium:
-                // A nonzero count, including the -1 of an ad unlock, opens the level; the Easy
-                // check below can still lock it again when that key is 0 and the previous Medium
-                // is empty.
+                // A nonzero count, including the -1 of an ad unlock, opens the level; otherwise
+                // this level's Easy stars or the previous level's Medium stars do.
                 if (PlayerPrefs.GetInt(currentLevelName + "_" + Difficulty.Medium + "stars") != 0)
                 {
                     if (goLocker)
@@ -236,8 +237,7 @@ public class MapItem : MonoBehaviour
 
                     isLevelUnlocked = true;
                 }
-
-                if (PlayerPrefs.GetInt(currentLevelName + "_" + Difficulty.Easy + "stars") != 0)
+                else if (PlayerPrefs.GetInt(currentLevelName + "_" + Difficulty.Easy + "stars") != 0)
                 {
                     if (goLocker)
                     {

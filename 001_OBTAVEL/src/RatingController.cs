@@ -1,5 +1,4 @@
 using UnityEngine;
-using Stores;
 
 /// <summary>
 /// Posts scores to the Google Play Games leaderboard given by idLeaderBoard.

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Static helpers for fading UI and for reading the number in a name such as "Pos (3)".
 /// </summary>
-public class StaticParams : MonoBehaviour
+public static class StaticParams
 {
     /// <summary>
     /// True while the FX audio group is not muted. The voice lines and train sounds check this
@@ -25,7 +25,7 @@ public class StaticParams : MonoBehaviour
     /// Sets only the alpha of every Image and Text under _go, including inactive children. RGB is
     /// kept.
     /// </summary>
-    public static void SetColor(GameObject _go,float _colorTarget_a)
+    public static void SetColor(this GameObject _go,float _colorTarget_a = 0)
     {
         Image[] sprites = _go.GetComponentsInChildren<Image> (true);
         Text[] texts = _go.GetComponentsInChildren<Text> (true);
@@ -47,7 +47,7 @@ public class StaticParams : MonoBehaviour
             img.color = new Color(img.color.r,img.color.g,img.color.b,_colorTarget_a);;
         }
     }
-    public static void SetColor(GameObject _go,Color _targetCol)
+    public static void SetColor(this GameObject _go,Color _targetCol)
     {
         Image[] sprites = _go.GetComponentsInChildren<Image> (true);
         Text[] texts = _go.GetComponentsInChildren<Text> (true);
@@ -72,7 +72,7 @@ public class StaticParams : MonoBehaviour
     /// Children whose name is a key in _list_Exclude keep their colour. The dictionary values are
     /// not used here.
     /// </summary>
-    public static void SetColor(GameObject _go,float _colorTarget_a, Dictionary<string,float> _list_Exclude)
+    public static void SetColor(this GameObject _go,float _colorTarget_a, Dictionary<string,float> _list_Exclude)
     {
         Image[] sprites = _go.GetComponentsInChildren<Image> (true);
         Text[] texts = _go.GetComponentsInChildren<Text> (true);
@@ -105,7 +105,7 @@ public class StaticParams : MonoBehaviour
     /// speed 2 from alpha 1 to 0 takes about 0.5 s. MoveTowards lands exactly on the target, so the
     /// loop ends.
     /// </summary>
-    public static IEnumerator  LerpColorUI(GameObject _go,float _colorTarget_a, float _speed)
+    public static IEnumerator  LerpColorUI(GameObject _go,float _colorTarget_a, float _speed = 2)
     {
         Image[] sprites = _go.GetComponentsInChildren<Image> (true);
         Text[] texts = _go.GetComponentsInChildren<Text> (true);
@@ -178,7 +178,7 @@ public class StaticParams : MonoBehaviour
     /// example, with a stored value of 0.5 and a fade from 1 to 0, it stays untouched until alpha
     /// drops under 0.5 and then follows. Texts are never excluded.
     /// </summary>
-    public static IEnumerator  LerpColor(GameObject _go, float _colorTarget_a, float _speed,Dictionary<string,float> _list_Exclude)
+    public static IEnumerator  LerpColor(this GameObject _go, float _colorTarget_a, float _speed,Dictionary<string,float> _list_Exclude)
     {
         List<Image> list_Sprites = new List<Image> (_go.GetComponentsInChildren<Image> (true));
         List<Text> list_Texts = new List<Text>( _go.GetComponentsInChildren<Text> (true));

@@ -62,7 +62,7 @@ public class Talker : MonoBehaviour
     /// Picks a random line. It avoids the previous pick whenever there are at least two to choose
     /// from. An empty array throws.
     /// </summary>
-    public void TalkQueueRandom(string[] _name)
+    public void TalkQueueRandom(params string[] _name)
     {
         if (_name.Length > 1)
         {

@@ -75,7 +75,7 @@ public class TrainWay : MonoBehaviour
         /// </summary>
         void RailSoundCollider_OnSoundColliderEvent(bool _isIncome)
         {
-            if (GameController.instance && GameController.instance.currentGameState == GameState.Game)
+            if (GameController.instance && GameController.instance.currentGameState == GameController.GameState.gameGoing)
             {
                 if ( ! _isIncome)
                 {
@@ -158,7 +158,7 @@ public class TrainWay : MonoBehaviour
             {
                 currentRailsMainParams.goParticle.SetActive(true);
                 // The bell sounds only during the Game state. The particle toggles in every state.
-                if (GameController.instance.currentGameState == GameState.Game)
+                if (GameController.instance.currentGameState == GameController.GameState.gameGoing)
                 {
                     SoundEffectsController.instance.Play("train_bell", 1);
                 }

@@ -13,6 +13,8 @@ namespace OBTAVEL
 		Custom = 7,
 		LevelComplete = 10,
 		DownloadFromServer = 11,
-		Notification = 12
+		Notification = 12,
+		ui = 13,
+		LEVEL_COMPLETED = LevelComplete
 	}
 }

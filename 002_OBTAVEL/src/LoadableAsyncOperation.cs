@@ -7,7 +7,7 @@ namespace OBTAVEL {
 	/// <summary>
 	/// Wrapper for AsyncOperation with available status check when used as a member of a collection.
 	/// </summary>
-	public class LoadableAsyncOperation : ILoadable {
+	public class LoadableAsyncOperation : ILoadable, IEnumerator {
 		protected AsyncOperation operation;
 		protected bool disposed;
 		protected bool started;

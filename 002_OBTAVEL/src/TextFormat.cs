@@ -9,7 +9,7 @@ namespace OBTAVEL
 [System.Serializable]
 public enum TextFormat : byte
 {
-	none = 0,
+	NotUsed = 0,
 
 	JsonSingleRoot = 1,
 	XmlSingleRoot = 2,

@@ -17,7 +17,8 @@ namespace OBTAVEL.ADS
 		Middle_Centered = 6,
 		Middle_Left = 7,
 		Middle_Right = 8,
-		Undefined = 9
+		Undefined = 9,
+		BelowAdsSpace = 10
 	}
 
 	public static class AdUtils

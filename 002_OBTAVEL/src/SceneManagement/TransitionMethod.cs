@@ -10,6 +10,7 @@ namespace OBTAVEL.SceneManagement
 	{
 		Default = 0,
 		Tween = 1,
-		None = 2
+		None = 2,
+		Fade = 3
 	}
 }

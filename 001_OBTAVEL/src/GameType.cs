@@ -1,0 +1,5 @@
+public enum GameType
+{
+    easy,
+    infinity
+}

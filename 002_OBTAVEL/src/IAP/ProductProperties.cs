@@ -1,0 +1,9 @@
+namespace OBTAVEL.IAP
+{
+    /// <summary>
+    /// A product handed to purchase providers and callbacks.
+    /// </summary>
+    public class ProductProperties
+    {
+    }
+}

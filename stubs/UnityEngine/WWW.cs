@@ -1,0 +1,52 @@
+// Stand-in for Unity's WWW: a real HTTP GET; when OBTAVEL_WWW_HOST is set ("host[:port]" or "scheme://host[:port]") it replaces the host of every URL.
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : CustomYieldInstruction, IDisposable
+	{
+		static readonly HttpClient s_Client = new HttpClient();
+		readonly Task<byte[]> m_Task;
+		string m_Error;
+
+		public WWW(string url)
+		{
+			this.url = url;
+			m_Task = Get(Redirect(url));
+		}
+
+		public string url { get; private set; }
+		public bool isDone { get { return m_Task.IsCompleted; } }
+		public override bool keepWaiting { get { return !isDone; } }
+		public string error { get { return isDone ? m_Error : null; } }
+		public byte[] bytes { get { return isDone && m_Task.Result != null ? m_Task.Result : new byte[0]; } }
+		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
+		public void Dispose() { }
+
+		async Task<byte[]> Get(string address)
+		{
+			try
+			{
+				using (var response = await s_Client.GetAsync(address))
+				{
+					if (!response.IsSuccessStatusCode) m_Error = (int)response.StatusCode + " " + response.ReasonPhrase;
+					return await response.Content.ReadAsByteArrayAsync();
+				}
+			}
+			catch (Exception e) { m_Error = e.Message; return null; }
+		}
+
+		static string Redirect(string url)
+		{
+			string host = Environment.GetEnvironmentVariable("OBTAVEL_WWW_HOST");
+			if (string.IsNullOrEmpty(host)) return url;
+			var u = new Uri(url);
+			var h = new Uri(host.Contains("://") ? host : u.Scheme + "://" + host);
+			return new UriBuilder(u) { Scheme = h.Scheme, Host = h.Host, Port = h.Port }.Uri.AbsoluteUri;
+		}
+	}
+}
