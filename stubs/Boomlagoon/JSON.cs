@@ -1,4 +1,4 @@
-// Stand-in for the Boomlagoon JSON plugin (Boomlagoon.JSON): its reading API over System.Text.Json.
+// Stand-in for the Boomlagoon JSON plugin (Boomlagoon.JSON): the part of its reading API the localization parser uses, over System.Text.Json.
 using System.Collections;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -11,39 +11,21 @@ namespace Boomlagoon.JSON
 	{
 		public JSONValueType Type { get; private set; }
 		public string Str { get; private set; }
-		public double Number { get; private set; }
 		public JSONObject Obj { get; private set; }
-		public JSONArray Array { get; private set; }
-		public bool Boolean { get; private set; }
 
 		internal JSONValue(JsonElement e)
 		{
 			switch (e.ValueKind)
 			{
 				case JsonValueKind.String: Type = JSONValueType.String; Str = e.GetString(); break;
-				case JsonValueKind.Number: Type = JSONValueType.Number; Number = e.GetDouble(); break;
+				case JsonValueKind.Number: Type = JSONValueType.Number; break;
 				case JsonValueKind.Object: Type = JSONValueType.Object; Obj = new JSONObject(e); break;
-				case JsonValueKind.Array: Type = JSONValueType.Array; Array = new JSONArray(e); break;
+				case JsonValueKind.Array: Type = JSONValueType.Array; break;
 				case JsonValueKind.True:
-				case JsonValueKind.False: Type = JSONValueType.Boolean; Boolean = e.GetBoolean(); break;
+				case JsonValueKind.False: Type = JSONValueType.Boolean; break;
 				default: Type = JSONValueType.Null; break;
 			}
 		}
-	}
-
-	public class JSONArray : IEnumerable<JSONValue>
-	{
-		readonly List<JSONValue> values = new List<JSONValue>();
-
-		internal JSONArray(JsonElement e)
-		{
-			foreach (var item in e.EnumerateArray()) values.Add(new JSONValue(item));
-		}
-
-		public JSONValue this[int index] { get { return values[index]; } }
-		public int Length { get { return values.Count; } }
-		public IEnumerator<JSONValue> GetEnumerator() { return values.GetEnumerator(); }
-		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 	}
 
 	public class JSONObject : IEnumerable<KeyValuePair<string, JSONValue>>
@@ -68,20 +50,13 @@ namespace Boomlagoon.JSON
 			catch (JsonException) { return null; }
 		}
 
-		public bool ContainsKey(string key) { return values.ContainsKey(key); }
-
-		public JSONValue GetValue(string key)
+		/// <summary>The object under the key, or null when there is none.</summary>
+		public JSONObject GetObject(string key)
 		{
 			JSONValue v;
-			return values.TryGetValue(key, out v) ? v : null;
+			return values.TryGetValue(key, out v) ? v.Obj : null;
 		}
 
-		public JSONValue this[string key] { get { return GetValue(key); } }
-		public string GetString(string key) { var v = GetValue(key); return v == null ? string.Empty : v.Str; }
-		public double GetNumber(string key) { var v = GetValue(key); return v == null ? double.NaN : v.Number; }
-		public JSONObject GetObject(string key) { var v = GetValue(key); return v == null ? null : v.Obj; }
-		public bool GetBoolean(string key) { var v = GetValue(key); return v != null && v.Boolean; }
-		public JSONArray GetArray(string key) { var v = GetValue(key); return v == null ? null : v.Array; }
 		public IEnumerator<KeyValuePair<string, JSONValue>> GetEnumerator() { return values.GetEnumerator(); }
 		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 	}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Mathf and Random: float math helpers and a random source.
+// Stand-in for Unity's Mathf and Random: float math helpers and a seedable random source.
 using System;
 
 namespace UnityEngine
@@ -29,7 +29,9 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random s_Rng = new System.Random();
+		static System.Random s_Rng = new System.Random();
+
+		public static void InitState(int seed) { s_Rng = new System.Random(seed); }
 
 		/// <summary>Between 0 and 1, both included.</summary>
 		public static float value => (float)(s_Rng.Next(0, 0x1000001) / (double)0x1000000);
