@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW: a real HTTP GET; when OBTAVEL_WWW_HOST is set ("host[:port]" or "scheme://host[:port]") it replaces the host of every URL.
+// Stand-in for Unity's WWW: a real HTTP GET to this machine: the setting OBTAVEL_WWW_HOST ("host[:port]" or "scheme://host[:port]", default "localhost") replaces the host of every URL.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -43,7 +43,7 @@ namespace UnityEngine
 		static string Redirect(string url)
 		{
 			string host = Environment.GetEnvironmentVariable("OBTAVEL_WWW_HOST");
-			if (string.IsNullOrEmpty(host)) return url;
+			if (string.IsNullOrEmpty(host)) host = "localhost";
 			var u = new Uri(url);
 			var h = new Uri(host.Contains("://") ? host : u.Scheme + "://" + host);
 			return new UriBuilder(u) { Scheme = h.Scheme, Host = h.Host, Port = h.Port }.Uri.AbsoluteUri;
