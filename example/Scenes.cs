@@ -223,7 +223,7 @@ namespace Example
 				}
 			}
 			var sound = Go("RailSound", rails.transform);
-			Box(sound, 12, 3, 12).isTrigger = true;
+			Box(sound, 8, 3, 4).isTrigger = true;
 			sound.AddComponent<RailSoundCollider>();
 			rails.AddComponent<TrainWay>();
 

@@ -1,12 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// A panel that waits off screen, shifted by hiddenOffset, and slides to its placed position when
-/// shown.
+/// A panel that waits off screen, above its placed position, and slides there when shown.
 /// </summary>
 public class UIPanelAlign : MonoBehaviour
 {
-    public Vector3 hiddenOffset = new Vector3(0, 2000, 0);
+    static readonly Vector3 hiddenOffset = new Vector3(0, 2000, 0);
 
     Vector3 shownPos;
     Vector3 targetPos;
