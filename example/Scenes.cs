@@ -17,6 +17,9 @@ namespace Example
 
 		public static void Register()
 		{
+			// Once per world: Host.Reset forgets the registrations.
+			if (Resources.Load<GameObject>("TrainsPrefabs/Train_Classic"))
+				return;
 			Prefabs();
 			Host.RegisterScene("MainMenu", MainMenu);
 			Host.RegisterScene("Map", () => Map(false));

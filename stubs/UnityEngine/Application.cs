@@ -37,7 +37,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { if (Host.Verbose) Console.Error.WriteLine(message); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
+		public static void LogWarning(object message) { if (Host.Verbose) Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message)
 		{
 			Host.Errors.Add(message?.ToString());

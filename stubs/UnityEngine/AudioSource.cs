@@ -1,4 +1,5 @@
-// Stand-in for Unity's AudioSource and ParticleSystem: no sound or particles; a source is playing for its clip's length in scaled game time.
+// Stand-in for Unity's AudioSource and ParticleSystem: no sound or particles drawn; a source is playing for its clip's length in scaled game time,
+// a particle system (playing from its start) sends OnParticleCollision for the first collider along its forward.
 namespace UnityEngine
 {
 	public class AudioSource : Behaviour
@@ -40,8 +41,15 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
+		public bool isPlaying { get; private set; } = true;
 		public void Play() { isPlaying = true; }
+
+		void Update()
+		{
+			RaycastHit hit;
+			if (isPlaying && Physics.Raycast(new Ray(transform.position, transform.forward), out hit))
+				gameObject.SendMessage("OnParticleCollision", hit.collider.gameObject, SendMessageOptions.DontRequireReceiver);
+		}
 		public void Stop() { isPlaying = false; }
 	}
 }

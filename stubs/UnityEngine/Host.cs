@@ -117,6 +117,9 @@ namespace UnityEngine
 		// Drops every object but the prefabs, and every piece of state the stand-ins keep (their static ResetStatics methods).
 		static void Clear()
 		{
+			// The old world ends as a quitting program's does: OnDisable and OnDestroy on what lives.
+			foreach (var go in GameObject.s_All.ToArray())
+				if (go && !go.IsAsset && go.transform.m_Parent == null) Object.DestroyNow(go);
 			foreach (var go in GameObject.s_All)
 				if (!go.IsAsset) { go.m_Destroyed = true; foreach (var c in go.m_Components) c.m_Destroyed = true; }
 			GameObject.s_All.RemoveAll(go => go.m_Destroyed);
