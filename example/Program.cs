@@ -116,6 +116,7 @@ namespace Example
 			}
 			Line(s, "levels", Object.FindObjectsOfType<MapItem>().Select(m => m.currentLevelName + "_" + m.currentHard + (m.isLevelUnlocked ? " open " : " locked ")
 				+ m.GetComponentsInChildren<Animator>().Count(a => a.name.StartsWith("Star") && (a.GetBool("enabled") || a.GetBool("Trigger"))) + "*"));
+			Line(s, "meshes", Object.FindObjectsOfType<MeshFilter>().GroupBy(f => f.transform.root.name).Select(g => g.Key + " " + g.Count() + " (" + g.Sum(f => f.mesh.vertices.Length) + " vertices)"));
 			var shop = Object.FindObjectOfType<ShopController>();
 			if (shop)
 			{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using OBTAVEL;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -82,7 +83,7 @@ namespace Example
 			}
 			Host.RegisterPrefab("Effects/3D_PickItem_04 (S=3.00)", Host.NewPrefab("3D_PickItem_04 (S=3.00)"));
 			Host.RegisterPrefab("Effects/BestScoreEffects/Confetti", Host.NewPrefab("Confetti"));
-			bloodDecal = Host.NewPrefab("BloodDecal");
+			bloodDecal = Quad(Host.NewPrefab("BloodDecal"), new Material(Shader.Find("Standard")) { name = "Blood" });
 			cow = Cow(Host.NewPrefab("Cow"), 25, -12);
 			cow.AddComponent<CowController>();
 			cow.SetActive(false);
@@ -93,6 +94,17 @@ namespace Example
 			var canvas = Canvas();
 			Buttons(canvas, "ButtonLevels", "ButtonFreePlay", "ButtonShop");
 			Go("MainMenu", null).AddComponent<MainMenuController>();
+			// Settings with the quality menu, the update button (shown while the store has a newer version), a spinner.
+			var settings = Dialogue<SettingsPanel>(canvas, "Settings", "SettingsBlocker", "PanelSettings");
+			settings.blocker.AddComponent<CanvasBlocker>();
+			Button("ButtonSettings", canvas).GetComponent<Button>().onClick.AddListener(settings.OpenSettingsPannel);
+			var quality = Ui("Quality", settings.pannel.gameObject).AddComponent<QualitySettingsMenu>();
+			quality.levelName = Label("TextQuality", quality.gameObject);
+			quality.fillProgress = Ui("QualityFill", Ui("QualityBar", quality.gameObject)).GetComponent<RectTransform>();
+			quality.decreaseLevel = Button("ButtonQualityDown", quality.gameObject).AddComponent<PointerClickHandler>();
+			quality.increaseLevel = Button("ButtonQualityUp", quality.gameObject).AddComponent<PointerClickHandler>();
+			Button("ButtonUpdate", canvas).AddComponent<UpdateAppButton>();
+			Ui("Spinner", canvas).AddComponent<EndlessRotation>();
 		}
 
 		// The level map (a rotor of level groups, each with its three difficulties) or the free-play map.
@@ -272,15 +284,61 @@ namespace Example
 			Buttons(score, "ButtonRating");
 			loose.AddComponent<PanelLoose>();
 			Panel(canvas, "PanelPause", "Panel_PauseObj", "ButtonPauseNext", "ButtonAgain", "ButtonMenu").AddComponent<PanelPause>();
-			// The developers' panel, off as in a release build.
+			// The developers' panel: train speed range and live speeds.
 			var debug = Ui("Debugger", canvas);
 			Label("TextInfo", debug);
 			Label("TextInfoTrains", debug);
 			Buttons(debug, "ButtonMinValMinus", "ButtonMinValPlus", "ButtonMaxValMinus", "ButtonMaxValPlus", "ButtonActiveValMinus", "ButtonActiveValPlus");
 			debug.AddComponent<Core.Debugger>();
-			debug.SetActive(false);
 			canvas.AddComponent<GameButtons>();
 			canvas.AddComponent<UIPanelAlignController>();
+			// A shade while the game is paused (by its pause button or Escape); tapping it resumes.
+			Dialogue<PausePanel>(canvas, "PauseOverlay", "PauseBlocker", "PauseSign").pannel.gameObject.AddComponent<Image>();
+			EditorHelpers();
+		}
+
+		// The level designers' helpers, away from the crossing: a fence post copied on Q, houses combined into one
+		// mesh per material, rocks merged under one collider, blood sprayed at a wall leaving a decal.
+		static void EditorHelpers()
+		{
+			var wood = new Material(Shader.Find("Standard")) { name = "Wood" };
+			var brick = new Material(wood) { name = "Brick" };
+			var fence = Go("Fence", null, -150, 0, 100);
+			fence.AddComponent<Clone>().src = Quad(Go("Post", fence.transform), wood);
+			var houses = Go("Houses", null, 60, 0, 100);
+			Quad(Go("House (1)", houses.transform), brick);
+			Quad(Go("House (2)", houses.transform, 3), brick);
+			Quad(Go("Shed", houses.transform, 6), wood);
+			houses.AddComponent<MeshCombine>();
+			// Merged in world space, so the group stays at the origin.
+			var rocks = Go("Rocks", null);
+			for (int i = 1; i <= 3; i++)
+				Quad(Go("Rock (" + i + ")", rocks.transform, 100 + i * 2, 0, 100), wood);
+			rocks.AddComponent<mergeMeshes>();
+			Box(Go("Wall", null, 150, 0, 104), 4, 2, 1);
+			var blood = Go("Blood", null, 150, 1, 100);
+			blood.AddComponent<ParticleSystem>();
+			blood.AddComponent<ParticleCollision>().BloodDecal = bloodDecal;
+		}
+
+		// The object made a flat one-by-one square with its renderer's material.
+		static GameObject Quad(GameObject go, Material material)
+		{
+			go.AddComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 1), new Vector3(1, 0, 1), new Vector3(1, 0, 0) }, triangles = new[] { 0, 1, 2, 0, 2, 3 } };
+			go.AddComponent<MeshRenderer>().sharedMaterial = material;
+			return go;
+		}
+
+		// A dialogue panel with its blocker and its panel, both hidden until it shows.
+		static T Dialogue<T>(GameObject canvas, string name, string blocker, string pannel) where T : DialoguePanel
+		{
+			var panel = Ui(name, canvas).AddComponent<T>();
+			panel.blocker = Ui(blocker, panel.gameObject);
+			panel.blocker.AddComponent<Image>();
+			panel.pannel = Ui(pannel, panel.gameObject).GetComponent<RectTransform>();
+			panel.blocker.SetActive(false);
+			panel.pannel.gameObject.SetActive(false);
+			return panel;
 		}
 
 		static GameObject Go(string name, Transform parent, float x = 0, float y = 0, float z = 0)

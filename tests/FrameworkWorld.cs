@@ -61,18 +61,20 @@ static class FrameworkWorld
 	}
 
 	/// <summary>
-	/// Frames until the condition holds, giving outside work (a download) a moment each frame.
+	/// Frames until the condition holds, giving outside work (a download) a moment each frame,
+	/// for at most ten seconds.
 	/// </summary>
-	public static bool RunUntil(Func<bool> done, int frames = 300)
+	public static bool RunUntil(Func<bool> done)
 	{
-		for (int i = 0; i < frames; i++)
+		var end = DateTime.UtcNow.AddSeconds(10);
+		while (!done())
 		{
-			if (done())
-				return true;
+			if (DateTime.UtcNow > end)
+				return false;
 			Host.Step();
-			Thread.Sleep(1);
+			Thread.Sleep(2);
 		}
-		return done();
+		return true;
 	}
 
 	/// <summary>

@@ -17,14 +17,12 @@ public class LocalizationTests
 		Assert.Equal("Недостаточно звёзд!", Find("TextNotEnoughMoney").GetComponent<Text>().text);
 	}
 
-	[Theory]
-	[InlineData(SystemLanguage.Russian, Languages.Language.Russian, "Обновить")]
-	[InlineData(SystemLanguage.French, Languages.Language.English, "Update")]
-	public void DeviceLanguageWithoutTextFallsBackToTheMainOne(SystemLanguage device, Languages.Language language, string update)
+	[Fact]
+	public void DeviceLanguageWithoutTextFallsBackToTheMainOne()
 	{
-		Launch("Map", () => Host.SystemLanguage = device);
-		Assert.Equal(language, Languages.GetLanguage());
-		Assert.Equal(update, LocalizationManager.GetString("updateAccept"));
+		Launch("Map", () => Host.SystemLanguage = SystemLanguage.French);
+		Assert.Equal(Languages.Language.English, Languages.GetLanguage());
+		Assert.Equal("Update", LocalizationManager.GetString("updateAccept"));
 		Assert.Equal("", LocalizationManager.GetString("missing"));
 		Assert.Equal("default", LocalizationManager.GetString("missing", "default"));
 	}

@@ -36,9 +36,9 @@ namespace OBTAVEL {
 		/// <returns></returns>
 		public static Texture2D Create(byte[] data, TextureFormat format = TextureFormat.RGBA32) {
 			// The 2x2 size is only a placeholder; LoadImage resizes the texture to the decoded
-			// image. Its return value is not checked, so bad data still yields a texture.
+			// image. Data that is no image gives null.
 			Texture2D texture = new Texture2D(2, 2, format, false);
-			texture.LoadImage(data);
+			if (!texture.LoadImage(data)) return null;
 			texture.filterMode = FilterMode.Trilinear;
 			return texture;
 		}

@@ -9,7 +9,8 @@ namespace UnityEngine
 		public static string version { get { return Host.Version; } }
 		public static string identifier { get { return Host.Identifier; } }
 		public static string productName { get { return Host.ProductName; } }
-		public static string persistentDataPath { get { return Host.PersistentDataPath; } }
+		// The folder exists, as the device's does.
+		public static string persistentDataPath { get { System.IO.Directory.CreateDirectory(Host.PersistentDataPath); return Host.PersistentDataPath; } }
 		public static NetworkReachability internetReachability { get { return Host.InternetReachability; } }
 		public static SystemLanguage systemLanguage { get { return Host.SystemLanguage; } }
 		public static bool isEditor { get { return false; } }
