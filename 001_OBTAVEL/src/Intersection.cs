@@ -138,19 +138,18 @@ public class Intersection:MonoBehaviour
 	/// <summary> if the car is under a rule, that a "true" will be retutned</summary>
 	bool IsUnderRule(CarEngine _car)
 	{
-		// True when the car drives on a rule's mainWay and some car on the crossing is on one of
-		// that rule's list_OtherWays. The car itself counts, so a way listed in its own rule's
-		// other ways always makes it yield.
+		// True when the car drives on one of a rule's list_OtherWays and some car on the crossing
+		// is on that rule's mainWay.
 		bool _bool = false;
         //для всех правил из листа правил перекрёстка
         foreach (IntersectionRule rule in list_Rules)
 		{
-			if(rule.mainWay == _car.currentWayPath)
+			if(rule.list_OtherWays.Contains(_car.currentWayPath))
 			{
                 //для всех машин в списке перекрёстка
                 foreach (var item in list_CarsOnIntersection)
 				{
-                    if (rule.list_OtherWays.Contains(item.currentWayPath))
+                    if (rule.mainWay == item.currentWayPath)
 					{
 						_bool = true;
 					}

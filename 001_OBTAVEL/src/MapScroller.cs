@@ -153,6 +153,11 @@ public class MapScroller : MonoBehaviour
     {
         if (currentCounter > 0)
         {
+            if (ButtonNext)
+            {
+                ButtonNext.interactable = true;
+            }
+
             currentCounter--;
             deltaStep += distanceBetween;
             if (OnPrev != null)
