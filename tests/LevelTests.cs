@@ -19,13 +19,15 @@ public class LevelTests
 		Assert.True(Play(120, () => Game.list_Trains.Any(t => !t.isCarFree)));
 		var train = Game.list_Trains.First(t => !t.isCarFree);
 		Assert.All(train.list_TrainVagonPos, pos => Assert.True(pos.currentVagon && pos.currentVagon.transform.parent == pos.transform));
+		Assert.Equal(new[] { -9f, -17, -25 }, train.list_TrainVagonPos.Select(pos => pos.transform.localPosition.z));
 
 		Assert.True(Play(60, () => Text("CarsCounter") == "5/10"));
 		Assert.True(Play(60, () => Game.currentGameState != GameController.GameState.gameGoing));
 		Assert.NotNull(Find("Panel_WinObjs"));
 		Assert.Equal(3, PlayerPrefs.GetInt("Level_1_Easystars"));
-		Assert.InRange(PlayerPrefs.GetInt("starsCount"), 10, 10 + Game.list_Cars.Count);
+		Assert.Equal(10, PlayerPrefs.GetInt("starsCount"));
 		Assert.Equal(PlayerPrefs.GetInt("starsCount").ToString(), Text("TextMoney"));
+		Assert.Equal(3 * Game.list_Trains.Count(t => !t.isCarFree), Game.list_Vagons.Count(v => v.isBusyNow));
 
 		Click("Panel_WinObjs/ButtonNext");
 		Host.Run(2.5f);
@@ -92,7 +94,11 @@ public class LevelTests
 	[Fact]
 	public void TappingATrainsStarAddsTenStars()
 	{
-		Launch("Level_1_Easy", () => PlayerPrefs.SetInt("starsCount", 5));
+		Launch("Level_1_Easy", () =>
+		{
+			UnityEngine.Random.InitState(4);
+			PlayerPrefs.SetInt("starsCount", 5);
+		});
 		Assert.True(Play(60, () => Game.list_Trains.Any(t => !t.isCarFree && Mathf.Abs(t.transform.position.x) < 20)));
 		var star = Game.list_Trains.First(t => !t.isCarFree).transform.Find("Star").gameObject;
 		Assert.True(star.activeSelf);
@@ -108,16 +114,18 @@ public class LevelTests
 		Assert.True(star.activeSelf);
 	}
 
-	// Level_1_Easy gives three stars under 60 seconds and two under 120.
+	// Level_1_Easy gives three stars under 60 seconds and two under 120; the bar of the stars to
+	// win shrinks as the time runs out.
 	[Theory]
-	[InlineData(50, 3)]
-	[InlineData(100, 2)]
-	[InlineData(125, 1)]
-	public void WinningSavesStarsByTheTimer(float seconds, int stars)
+	[InlineData(50, 3, 100 / 6f)]
+	[InlineData(100, 2, 100 / 3f)]
+	[InlineData(125, 1, 0)]
+	public void WinningSavesStarsByTheTimer(float seconds, int stars, float bar)
 	{
 		Launch("Level_1_Easy");
 		for (float end = Time.time + seconds; Time.time < end; )
 			Host.Step(0.25f);
+		Assert.Equal(bar, Find("Timer (" + stars + ")/ProgressBar").GetComponent<RectTransform>().sizeDelta.x, 0);
 		Host.PressKey(KeyCode.X);
 		Host.Run(2);
 		Assert.Equal(stars, PlayerPrefs.GetInt("Level_1_Easystars"));
@@ -180,7 +188,7 @@ public class LevelTests
 
 	// Frames as a player plays them: barriers open while no train is near the crossing, closed while
 	// one is; true once done holds, false after the seconds pass.
-	static bool Play(float seconds, Func<bool> done)
+	public static bool Play(float seconds, Func<bool> done)
 	{
 		for (float end = Time.time + seconds; Time.time < end; )
 		{

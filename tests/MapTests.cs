@@ -37,41 +37,49 @@ public class MapTests
 		Host.Run(1.5f);
 		Assert.Equal(new[] { true, true, false }, Stars(Item(1, "Easy"), "enabled"));
 
-		Click("Level (1)/Medium");
-		Assert.Contains(Voices(), new[] { "n-4", "n-5", "n-6" }.Contains);
-		Host.Run(2);
 		Assert.Equal(Color.yellow, Tint("Level (1)/ButtonPlay/Image"));
-		Assert.InRange(Find("Rotor").transform.localEulerAngles.z, 320, 340);
+
+		Click("Level (1)/Easy");
+		Assert.Contains(Voices(), new[] { "n-1", "n-2", "n-3" }.Contains);
+		Host.Run(2);
+		Assert.Equal(Color.green, Tint("Level (1)/ButtonPlay/Image"));
+		Assert.InRange(Find("Rotor").transform.localEulerAngles.z, 200, 220);
 		Click("Level (1)/ButtonPlay");
 		Host.Run(1.5f);
-		Assert.Equal("Level_1_Medium", Scene);
-		Assert.Equal(2, PlayerPrefs.GetInt("Level_1lastSelect"));
+		Assert.Equal("Level_1_Easy", Scene);
+		Assert.Equal(1, PlayerPrefs.GetInt("Level_1lastSelect"));
 
 		Relaunch("Map");
-		Assert.Equal(Color.yellow, Tint("Level (1)/ButtonPlay/Image"));
+		Assert.Equal(Color.green, Tint("Level (1)/ButtonPlay/Image"));
 	}
 
 	[Fact]
 	public void ArrowsAndSwipesScrollTheMap()
 	{
-		Launch("Map");
+		Launch("Map", () => PlayerPrefs.SetInt("LastLevel", 2));
 		var next = Find("ButtonNext").GetComponent<Button>();
 		var prev = Find("ButtonPrev").GetComponent<Button>();
-		Assert.False(prev.interactable);
-		Click("ButtonNext");
-		Assert.Equal("Level 2", Find("TextLevelNumber").GetComponent<Text>().text);
 		Assert.True(Find("Level (2)/Easy").GetComponent<Button>().interactable);
 		Assert.False(Find("Level (1)/Easy").GetComponent<Button>().interactable);
 		Assert.False(next.interactable);
 		Click("ButtonPrev");
 		Assert.Equal("Level 1", Find("TextLevelNumber").GetComponent<Text>().text);
+		Assert.True(Find("Level (1)/Easy").GetComponent<Button>().interactable);
 		Assert.False(prev.interactable);
 		Assert.True(next.interactable);
+		Click("ButtonNext");
+		Assert.Equal("Level 2", Find("TextLevelNumber").GetComponent<Text>().text);
+		Assert.False(next.interactable);
+		Assert.True(prev.interactable);
 
+		Swipe(200);
+		Assert.Equal("Level 1", Find("TextLevelNumber").GetComponent<Text>().text);
 		Swipe(-200);
 		Assert.Equal("Level 2", Find("TextLevelNumber").GetComponent<Text>().text);
 		Swipe(200);
-		Assert.Equal("Level 1", Find("TextLevelNumber").GetComponent<Text>().text);
+		Swipe(0);
+		Host.Run(1.5f);
+		Assert.Equal("Level_1_Easy", Scene);
 	}
 
 	// Which of Level 1 and 2's Easy, Medium, Hard are open for the saved stars.
@@ -142,7 +150,7 @@ public class MapTests
 		return Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying && s.clip).Select(s => s.clip.name).ToArray();
 	}
 
-	// A finger dragged across the map.
+	// A finger dragged across the map, or a tap on its centre.
 	static void Swipe(float dx)
 	{
 		var from = new Vector3(540, 960, 0);

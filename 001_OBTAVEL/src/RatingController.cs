@@ -21,12 +21,12 @@ public class RatingController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// If the user is already signed in, both paths below report the score, so it can be sent and
-	/// the leaderboard shown twice.
+	/// Signs in first when needed; the score is reported and the leaderboard shown once.
 	/// </summary>
 	public static void PostScore(int _scoreValue)
 	{
 		GooglePlayGames.PlayGamesPlatform.Activate();
+		if (!Social.localUser.authenticated)
 		Social.localUser.Authenticate(success => 
 		{
 			if (Social.localUser.authenticated)
@@ -37,7 +37,7 @@ public class RatingController : MonoBehaviour
 				});
 		});
 
-		if (Social.localUser.authenticated)
+		else
 		{
 			Social.ReportScore(_scoreValue, idLeaderBoard, success =>
 			{

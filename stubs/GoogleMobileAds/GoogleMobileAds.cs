@@ -92,43 +92,30 @@ namespace GoogleMobileAds.Api
 		{
 			if (!loaded) return;
 			loaded = false;
-			shows++;
+			Shown();
 			if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
+			Watched();
 			if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
 		}
+
+		protected virtual void Shown() { shows++; }
+		protected virtual void Watched() { }
 
 		public string MediationAdapterClassName() { return loaded ? "AdMobAdapter" : null; }
 	}
 
-	public class RewardedAd
+	/// <summary>A full-screen ad that grants its reward just before it closes.</summary>
+	public class RewardedAd : InterstitialAd
 	{
 		/// <summary>How many rewarded ads were shown, readable by a test.</summary>
-		public static int shows;
-		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnUserEarnedReward, OnAdClosed;
-		bool loaded;
+		public static new int shows;
+		public event EventHandler<EventArgs> OnUserEarnedReward;
 
 		static void ResetStatics() { shows = 0; }
-		public RewardedAd(string adUnitId) { }
+		public RewardedAd(string adUnitId) : base(adUnitId) { }
 
-		public void LoadAd(AdRequest request)
-		{
-			loaded = true;
-			if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
-		}
-
-		public bool IsLoaded() { return loaded; }
-
-		public void Show()
-		{
-			if (!loaded) return;
-			loaded = false;
-			shows++;
-			if (OnAdOpening != null) OnAdOpening(this, EventArgs.Empty);
-			if (OnUserEarnedReward != null) OnUserEarnedReward(this, EventArgs.Empty);
-			if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
-		}
-
-		public string MediationAdapterClassName() { return loaded ? "AdMobAdapter" : null; }
+		protected override void Shown() { shows++; }
+		protected override void Watched() { if (OnUserEarnedReward != null) OnUserEarnedReward(this, EventArgs.Empty); }
 	}
 
 	/// <summary>A custom native template ad as the SDK hands it in its load event; this stand-in loads none.</summary>
