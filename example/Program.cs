@@ -111,7 +111,7 @@ namespace Example
 			if (game)
 			{
 				Line(s, "game", Object.FindObjectsOfType<Barrier>().Select(b => b.name + " " + b.currentBarrierState).Prepend(game.currentGameState.ToString()));
-				Line(s, "cars", game.list_Cars.Where(c => !c.isCarFree && c.currentWayPath).Select(c => c.currentWayPath.name + " z=" + c.transform.position.z.ToString("0")));
+				Line(s, "cars", game.list_Cars.Where(c => !c.isCarFree && c.currentWayPath).Select(c => c.currentWayPath.name + (Mathf.Abs(c.transform.forward.x) > 0.5f ? " x=" + c.transform.position.x.ToString("0") : " z=" + c.transform.position.z.ToString("0"))));
 				Line(s, "trains", game.list_Trains.Where(t => !t.isCarFree).Select(t => t.name + " x=" + t.transform.position.x.ToString("0")));
 			}
 			Line(s, "levels", Object.FindObjectsOfType<MapItem>().Select(m => m.currentLevelName + "_" + m.currentHard + (m.isLevelUnlocked ? " open " : " locked ")

@@ -63,6 +63,8 @@ namespace Example
 				train.AddComponent<AudioSource>();
 				train.AddComponent<Rigidbody>().isKinematic = true;
 				Box(train, 3, 3, 10);
+				// A sensor ahead of the train and wider than it: a car about to be hit enters it first.
+				Box(Go("CrashTrigger", train.transform, 0, 0, 3), 7, 3, 16).isTrigger = true;
 				Go("startVagonPos", train.transform, 0, 0, -5);
 				for (int p = 1; p <= 3; p++)
 					Go("Pos (" + p + ")", train.transform).AddComponent<TrainVagonPos>();
@@ -208,6 +210,7 @@ namespace Example
 			cam.AddComponent<SmoothFollow2>();
 			Go("Sounds", null).AddComponent<SoundEffectsController>();
 
+			var roads = new List<WayPath>();
 			for (int w = 1; w <= 2; w++)
 			{
 				float x = w == 1 ? -2 : 2, dir = w == 1 ? 1 : -1;
@@ -216,11 +219,14 @@ namespace Example
 				Go("StartPos (2)", way.transform, x, 0, -48 * dir);
 				Go("WayPoint (1)", way.transform, x, 0, -30 * dir).AddComponent<WayPoint>().maxSpeed = 6;
 				Go("WayPoint (2)", way.transform, x, 0, 40 * dir).AddComponent<WayPoint>().maxSpeed = 6;
-				way.AddComponent<WayPath>();
+				roads.Add(way.AddComponent<WayPath>());
 				var barrier = Go("Barrier (" + w + ")", null, x, 0, -6 * dir);
 				barrier.AddComponent<Barrier>();
 				Box(barrier, 3, 3, 1);
 			}
+
+			if (n == 2)
+				Crossing(roads);
 
 			var rails = Go("TrainWay (1)", null);
 			foreach (var (rail, dir) in new[] { ("LeftRail", 1), ("RightRail", -1) })
@@ -295,6 +301,23 @@ namespace Example
 			// A shade while the game is paused (by its pause button or Escape); tapping it resumes.
 			Dialogue<PausePanel>(canvas, "PauseOverlay", "PauseBlocker", "PauseSign").pannel.gameObject.AddComponent<Image>();
 			EditorHelpers();
+		}
+
+		// A street along x crossing the road beyond the rails of Way (1), where Way (2)'s cars start:
+		// its cars yield to the road's at the crossing.
+		static void Crossing(List<WayPath> roads)
+		{
+			var street = Go("Way (3)", null);
+			Go("StartPos (1)", street.transform, -40, 0, 32);
+			Go("StartPos (2)", street.transform, -48, 0, 32);
+			Go("WayPoint (1)", street.transform, 40, 0, 32).AddComponent<WayPoint>().maxSpeed = 6;
+			var way = street.AddComponent<WayPath>();
+			var crossing = Go("Intersection", null, 0, 0, 32);
+			Box(crossing, 12, 3, 6).isTrigger = true;
+			var rules = crossing.AddComponent<Intersection>();
+			rules.currentIntersectionType = Intersection.IntersectionType.onlyRules;
+			foreach (var road in roads)
+				rules.list_Rules.Add(new Intersection.IntersectionRule { mainWay = road, list_OtherWays = { way } });
 		}
 
 		// The level designers' helpers, away from the crossing: a fence post copied on Q, houses combined into one

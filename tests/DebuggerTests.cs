@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static FrameworkWorld;
-using Object = UnityEngine.Object;
 
 public class DebuggerTests
 {
@@ -11,8 +10,6 @@ public class DebuggerTests
 	public void DebuggerSetsTheTrainSpeedRangeAndLiveSpeeds()
 	{
 		Launch("Level_1_Easy");
-		Object.FindObjectOfType<GameButtons>().transform.Find("Debugger").gameObject.SetActive(true);
-		Host.Step();
 		var game = GameController.instance;
 		Assert.Equal("Диапазон мин= 10 макс: 14", Text("TextInfo"));
 		var train = game.list_Trains.Single(t => !t.isCarFree);

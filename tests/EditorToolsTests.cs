@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 using static FrameworkWorld;
 using Object = UnityEngine.Object;
@@ -9,73 +10,56 @@ public class EditorToolsTests
 	[Fact]
 	public void QClonesTheSourceInARow()
 	{
-		Launch("RateMeScene");
-		var row = new GameObject("Fence");
-		var src = new GameObject("Post");
-		src.transform.SetParent(row.transform, false);
-		src.transform.localPosition = new Vector3(7, 1, 3);
-		var clone = new GameObject("Cloner").AddComponent<Clone>();
-		clone.src = src;
-		clone.count = 3;
+		Launch("Level_1_Easy");
+		var fence = Find("Fence").transform;
+		Find("Fence/Post").transform.localPosition = new Vector3(7, 1, 3);
 		Host.PressKey(KeyCode.Q);
 		Host.Step();
 		Host.PressKey(KeyCode.Q);
 		Host.Step();
-		Assert.Equal(7, row.transform.childCount);
-		Assert.Equal(new[] { 0f, 2, 4, 6, 8, 10 }, Enumerable.Range(1, 6).Select(i => row.transform.GetChild(i).localPosition.x));
-		Assert.Equal(new Vector3(4, 1, 3), row.transform.Find("Post_2").localPosition);
+		Assert.Equal(101, fence.childCount);
+		Assert.Equal(Enumerable.Range(0, 100).Select(i => i * 2f), Enumerable.Range(1, 100).Select(i => fence.GetChild(i).localPosition.x));
+		Assert.Equal(new Vector3(4, 1, 3), fence.Find("Post_2").localPosition);
 	}
 
 	[Fact]
-	public void MeshesCombinePerMaterial()
+	public void HousesCombinePerMaterial()
 	{
-		Launch("RateMeScene");
-		var stone = new Material(Shader.Find("Standard"));
-		var moss = new Material(Shader.Find("Standard"));
-		var rocks = new GameObject("Rocks");
-		rocks.transform.position = new Vector3(5, 0, 0);
-		Part(rocks, stone, new Vector3(6, 0, 0));
-		Part(rocks, stone, new Vector3(5, 2, 0));
-		Part(rocks, moss, new Vector3(5, 0, 3));
-		rocks.AddComponent<MeshCombine>();
-		Host.Step();
-		Host.Step();
-		var combined = rocks.GetComponentsInChildren<MeshFilter>();
+		Launch("Level_1_Easy");
+		var combined = Find("Houses").GetComponentsInChildren<MeshFilter>();
 		Assert.Equal(2, combined.Length);
 		Assert.All(combined, f => Assert.Equal("Combined mesh", f.name));
-		var stones = combined.Single(f => f.GetComponent<MeshRenderer>().sharedMaterial == stone).sharedMesh;
-		Assert.Equal(new[] { new Vector3(1, 0, 0), new Vector3(1.5f, 0, 0), new Vector3(0, 2, 0), new Vector3(0.5f, 2, 0) }, stones.vertices);
-		Assert.Equal(new[] { 0, 1, 1, 2, 3, 3 }, stones.triangles);
+		var bricks = combined.Single(f => f.GetComponent<MeshRenderer>().sharedMaterial.name == "Brick").sharedMesh;
+		Assert.Equal(new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 1), new Vector3(1, 0, 1), new Vector3(1, 0, 0),
+			new Vector3(3, 0, 0), new Vector3(3, 0, 1), new Vector3(4, 0, 1), new Vector3(4, 0, 0) }, bricks.vertices);
+		Assert.Equal(new[] { 0, 1, 2, 0, 2, 3, 4, 5, 6, 4, 6, 7 }, bricks.triangles);
 	}
 
 	[Fact]
-	public void MergedMeshesSnapToATenthAndCollide()
+	public void MergedRocksSnapToATenthAndCollide()
 	{
 		Launch("RateMeScene");
-		var ground = new GameObject("Ground");
-		Part(ground, null, new Vector3(1.234f, 0, 0));
-		Part(ground, null, new Vector3(0, 0.26f, -2.71f));
-		ground.AddComponent<mergeMeshes>();
+		SceneManager.LoadScene("Level_1_Easy");
 		Host.Step();
-		var mesh = ground.GetComponent<MeshFilter>().sharedMesh;
-		Assert.Equal(new[] { new Vector3(1.2f, 0, 0), new Vector3(1.7f, 0, 0), new Vector3(0, 0.3f, -2.7f), new Vector3(0.5f, 0.3f, -2.7f) }, mesh.vertices);
-		Assert.Same(mesh, ground.GetComponent<MeshCollider>().sharedMesh);
+		// A rock dropped off the tenth grid before the level starts.
+		Find("Rocks/Rock (1)").transform.position = new Vector3(1.234f, 0.26f, -2.71f);
+		Host.Step();
+		var rocks = Find("Rocks");
+		var mesh = rocks.GetComponent<MeshFilter>().sharedMesh;
+		Assert.Equal(new[] { new Vector3(1.2f, 0.3f, -2.7f), new Vector3(1.2f, 0.3f, -1.7f), new Vector3(2.2f, 0.3f, -1.7f), new Vector3(2.2f, 0.3f, -2.7f),
+			new Vector3(104, 0, 100) }, mesh.vertices.Take(5));
+		Assert.Equal(12, mesh.vertices.Length);
+		Assert.Same(mesh, rocks.GetComponent<MeshCollider>().sharedMesh);
 	}
 
 	[Fact]
-	public void ParticlesLeaveOneDecalWhereTheyHit()
+	public void BloodLeavesOneDecalWhereItHits()
 	{
-		Launch("RateMeScene");
-		var target = new GameObject("Cow");
-		target.transform.position = new Vector3(0, 0, 10);
-		target.AddComponent<BoxCollider>();
-		var spray = new GameObject("Blood");
-		spray.AddComponent<ParticleSystem>();
-		spray.AddComponent<ParticleCollision>().BloodDecal = Host.NewPrefab("Decal");
+		Launch("Level_1_Easy");
 		Host.Run(0.2f);
-		target.transform.position = new Vector3(0, 0, 12);
+		Find("Wall").transform.position = new Vector3(150, 0, 106);
 		Host.Run(0.2f);
-		Assert.Equal(new[] { new Vector3(0, 0, 10), new Vector3(0, 0, 12) }, spray.transform.Cast<Transform>().Select(t => t.position));
+		Assert.Equal(new[] { new Vector3(150, 0, 104), new Vector3(150, 0, 106) }, Find("Blood").transform.Cast<Transform>().Select(t => t.position));
 	}
 
 	[Fact]
@@ -88,15 +72,5 @@ public class EditorToolsTests
 			way.SendMessage("OnDrawGizmosSelected");
 		}
 		Assert.Empty(Host.Errors);
-	}
-
-	// A child holding a half-unit wide triangle at the position.
-	static void Part(GameObject parent, Material material, Vector3 position)
-	{
-		var part = new GameObject("Part");
-		part.transform.SetParent(parent.transform, false);
-		part.transform.position = position;
-		part.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { Vector3.zero, new Vector3(0.5f, 0, 0) }, triangles = new[] { 0, 1, 1 } };
-		part.AddComponent<MeshRenderer>().sharedMaterial = material;
 	}
 }

@@ -63,6 +63,18 @@ public class LevelTests
 		Assert.Equal(GameController.GameState.gameGoing, Game.currentGameState);
 		Assert.Equal("0/10", Text("CarsCounter"));
 		Assert.Equal(2, Game.list_Cars.Count(c => !c.isCarFree));
+
+		// Barrier (1) up: a car of Way (1) runs into a train's front from the camera's side (a far
+		// crash, the train's z at least the car's). It enters the train's sensor first, the camera
+		// switches to the second look point, and the crash ends the game.
+		Host.Tap(Find("Barrier (1)"));
+		for (int frame = 0; frame < 3000 && Game.currentGameState == GameController.GameState.gameGoing; frame++)
+			Host.Step();
+		Assert.Equal(Find("LookPointSecond").transform.position, Camera.main.transform.position);
+		Assert.True(Time.timeScale < 1);
+		Host.Run(5);
+		Assert.NotNull(Find("Panel_GameOverObj"));
+		Assert.Equal(Find("LookPointSecond").transform.position, Camera.main.transform.position);
 	}
 
 	[Fact]
@@ -132,51 +144,42 @@ public class LevelTests
 		Assert.Equal(stars, Find("Panel_WinObjs").GetComponentsInChildren<Animator>().Count(a => a.GetBool("Trigger")));
 	}
 
-	// Two cars drive side by side into a crossing, one a little ahead; the one behind waits or not.
+	// A car of the road (Way (2)) and then one of the street (Way (3)) drive into level 2's crossing;
+	// the street's waits or not, and both get across.
 	[Theory]
 	[InlineData(Intersection.IntersectionType.standard, false, true, true)]
 	[InlineData(Intersection.IntersectionType.standard, true, true, false)]
 	[InlineData(Intersection.IntersectionType.onlyRules, false, true, true)]
 	[InlineData(Intersection.IntersectionType.onlyRules, false, false, false)]
-	public void CrossingsHoldCarsByTheirRules(Intersection.IntersectionType type, bool ignoreSecond, bool mainFirst, bool secondWaits)
+	public void CrossingsHoldCarsByTheirRules(Intersection.IntersectionType type, bool ignoreStreet, bool rules, bool streetWaits)
 	{
-		Launch("RateMeScene");
-		var main = Car(-3, mainFirst ? -5 : -8);
-		var other = Car(3, mainFirst ? -8 : -5);
-		var second = mainFirst ? other : main;
-		var crossing = new GameObject("Intersection");
-		crossing.AddComponent<BoxCollider>().size = new Vector3(20, 4, 4);
-		crossing.GetComponent<BoxCollider>().isTrigger = true;
-		var rules = crossing.AddComponent<Intersection>();
-		rules.currentIntersectionType = type;
-		rules.list_Rules.Add(new Intersection.IntersectionRule { mainWay = main.currentWayPath, list_OtherWays = { other.currentWayPath } });
-		if (ignoreSecond)
-			rules.list_IgnoreWay.Add(second.currentWayPath);
+		Launch("Level_2_Easy", () => UnityEngine.Random.InitState(1));
+		Game.StopAllCoroutines();
+		Game.list_Cars.ForEach(c => c.FinishWayEnded());
+		Car(0, "Way (2)", new Vector3(2, 0, 38));
+		var street = Car(1, "Way (3)", new Vector3(-11, 0, 32));
+		var crossing = Object.FindObjectOfType<Intersection>();
+		crossing.currentIntersectionType = type;
+		if (ignoreStreet)
+			crossing.list_IgnoreWay.Add(street.currentWayPath);
+		if (!rules)
+			crossing.list_Rules.Clear();
 
 		Host.Run(0.6f);
-		float z = second.transform.position.z;
+		float x = street.transform.position.x;
 		Host.Run(0.2f);
-		Assert.Equal(secondWaits, z == second.transform.position.z);
-		Host.Run(1.5f);
-		Assert.InRange(second.transform.position.z, 2, 100);
+		Assert.Equal(streetWaits, x == street.transform.position.x);
+		Host.Run(4.5f);
+		Assert.Empty(crossing.list_CarsOnIntersection);
+		Assert.True(street.transform.position.x > 8);
 	}
 
-	static CarEngine Car(float x, float z)
+	static CarEngine Car(int pooled, string way, Vector3 at)
 	{
-		var way = new GameObject("Way");
-		var end = new GameObject("WayPoint (1)");
-		end.transform.SetParent(way.transform, false);
-		end.transform.position = new Vector3(x, 0, 100);
-		end.AddComponent<WayPoint>().maxSpeed = 10;
-		var car = new GameObject("Car");
-		car.transform.position = new Vector3(x, 0, z);
-		car.transform.LookAt(end.transform);
-		car.AddComponent<Rigidbody>().isKinematic = true;
-		car.AddComponent<BoxCollider>().size = new Vector3(2, 1.5f, 4);
-		var engine = car.AddComponent<CarEngine>();
-		engine.currentWayPath = way.AddComponent<WayPath>();
-		engine.isCarFree = false;
-		return engine;
+		var car = Game.list_Cars[pooled];
+		car.PlaceCar(Find(way).GetComponent<WayPath>());
+		car.transform.position = at;
+		return car;
 	}
 
 	static GameController Game { get { return GameController.instance; } }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using OBTAVEL;
 using OBTAVEL.SceneManagement;
@@ -9,133 +8,98 @@ using static FrameworkWorld;
 
 public class PanelsTests
 {
-	// A panel as a scene would hold it: fields set before it wakes, a blocker and the panel itself.
-	static T Panel<T>() where T : DialoguePanel
-	{
-		var root = Ui(typeof(T).Name);
-		root.SetActive(false);
-		var panel = root.AddComponent<T>();
-		panel.blocker = Ui("Blocker", root);
-		panel.pannel = Ui("Pannel", root).GetComponent<RectTransform>();
-		root.SetActive(true);
-		return panel;
-	}
-
 	[Fact]
 	public void QualityMenuStepsTheLevelSavesItAndAppliesItOnClose()
 	{
 		Launch("MainMenu");
-		var root = Ui("Quality");
-		root.SetActive(false);
-		var menu = root.AddComponent<QualitySettingsMenu>();
-		menu.levelName = Ui("Name", root).AddComponent<Text>();
-		menu.fillProgress = Ui("Fill", root).GetComponent<RectTransform>();
-		menu.increaseLevel = Ui("Up", root).AddComponent<PointerClickHandler>();
-		menu.decreaseLevel = Ui("Down", root).AddComponent<PointerClickHandler>();
-		root.SetActive(true);
-		Host.Click(menu.increaseLevel.gameObject);
-		Assert.Equal("High", menu.levelName.text);
-		Assert.Equal(0.6f, menu.fillProgress.anchorMax.x, 3);
+		Click("ButtonSettings");
+		Host.Run(0.3f);
+		Click("ButtonQualityUp");
+		Assert.Equal("High", Find("TextQuality").GetComponent<Text>().text);
+		Assert.Equal(0.6f, Find("QualityBar/QualityFill").GetComponent<RectTransform>().anchorMax.x, 3);
 		Assert.Equal(2, QualitySettings.GetQualityLevel());
-		root.SetActive(false);
+		Click("SettingsBlocker");
+		Host.Run(0.3f);
 		Assert.Equal(3, QualitySettings.GetQualityLevel());
 		Relaunch("MainMenu");
 		Assert.Equal(3, QualitySettings.GetQualityLevel());
 	}
 
 	[Fact]
-	public void SettingsPanelOpensAndClosesOnItsBlockerAndTellsListeners()
+	public void SettingsOpenOnTheirButtonAndCloseOnTheBlockerTellingListeners()
 	{
-		Launch("MainMenu");
 		var shown = new List<bool>();
-		SettingsPanel.Callback onShown = shown.Add;
-		SettingsPanel.OnSettingsShown += onShown;
-		try
-		{
-			var settings = Panel<SettingsPanel>();
-			settings.OpenSettingsPannel();
-			Host.Run(0.3f);
-			Assert.True(settings.blocker.activeSelf);
-			Assert.Equal(Vector3.one, settings.pannel.localScale);
-			Host.Click(settings.blocker);
-			Host.Run(0.3f);
-			Assert.False(settings.pannel.gameObject.activeSelf);
-			Assert.False(settings.blocker.activeSelf);
-			Assert.Equal(new[] { false, true, false }, shown);
-		}
-		finally
-		{
-			SettingsPanel.OnSettingsShown -= onShown;
-		}
-	}
-
-	[Fact]
-	public void PausePanelPausesOnEscapeAndResumesOnItsBlocker()
-	{
-		Launch("MainMenu");
-		SceneLoader.FindOffer<SleeplessSceneOffer>().ScenesList().Add("MainMenu");
-		var pause = Panel<PausePanel>();
-		try
-		{
-			Host.Step();
-			Host.PressKey(KeyCode.Escape);
-			Host.Step();
-			Assert.True(PauseManager.IsPaused());
-			Assert.Equal(0f, Time.timeScale);
-			Assert.True(pause.pannel.gameObject.activeSelf);
-			// The tap that opened it cannot close it before the opening ends.
-			Host.Click(pause.blocker);
-			Assert.True(PauseManager.IsPaused());
-			Host.Run(0.3f);
-			Assert.Equal(Vector3.one, pause.pannel.localScale);
-			Host.Click(pause.blocker);
-			Host.Run(0.3f);
-			Assert.False(PauseManager.IsPaused());
-			Assert.Equal(1f, Time.timeScale);
-			Assert.False(pause.pannel.gameObject.activeSelf);
-			Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
-		}
-		finally
-		{
-			pause.gameObject.SetActive(false);
-		}
-	}
-
-	[Fact]
-	public void CanvasBlockerReportsLockingAndClicks()
-	{
-		Launch("MainMenu");
 		var locks = new List<bool>();
 		int clicks = 0;
+		SettingsPanel.Callback onShown = shown.Add;
 		CanvasBlocker.Callback onLock = locks.Add;
 		CanvasBlocker.ActionCallback onClick = () => clicks++;
-		CanvasBlocker.OnCanvasLocked += onLock;
-		CanvasBlocker.OnClick += onClick;
 		try
 		{
-			var blocker = Ui("Blocker").AddComponent<CanvasBlocker>().gameObject;
-			Host.Click(blocker);
-			blocker.SetActive(false);
+			Launch("MainMenu", () => SettingsPanel.OnSettingsShown += onShown);
+			CanvasBlocker.OnCanvasLocked += onLock;
+			CanvasBlocker.OnClick += onClick;
+			Click("ButtonSettings");
+			Host.Run(0.3f);
+			Assert.Equal(Vector3.one, Find("Settings/PanelSettings").transform.localScale);
+			Click("SettingsBlocker");
+			Host.Run(0.3f);
+			Assert.Null(Find("Settings/PanelSettings"));
+			Assert.Null(Find("SettingsBlocker"));
+			Assert.Equal(new[] { false, true, false }, shown);
 			Assert.Equal(new[] { true, false }, locks);
 			Assert.Equal(1, clicks);
 		}
 		finally
 		{
+			SettingsPanel.OnSettingsShown -= onShown;
 			CanvasBlocker.OnCanvasLocked -= onLock;
 			CanvasBlocker.OnClick -= onClick;
 		}
 	}
 
 	[Fact]
-	public void EndlessRotationTurnsByItsSpeedEachFrame()
+	public void PauseShadeShowsOnEscapeAndResumesOnItsBlockerOrEscape()
+	{
+		Launch("Level_1_Easy");
+		SceneLoader.FindOffer<SleeplessSceneOffer>().ScenesList().Add("Level_1_Easy");
+		Host.PressKey(KeyCode.Escape);
+		Host.Step();
+		Assert.True(PauseManager.IsPaused());
+		Assert.Equal(0f, Time.timeScale);
+		var sign = Find("PauseOverlay/PauseSign");
+		Assert.NotNull(sign);
+		// The tap that opened it cannot close it before the opening ends.
+		Click("PauseBlocker");
+		Assert.True(PauseManager.IsPaused());
+		Host.Run(0.3f);
+		Assert.Equal(Vector3.one, sign.transform.localScale);
+		Click("PauseBlocker");
+		Host.Run(0.3f);
+		Assert.False(PauseManager.IsPaused());
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(sign.activeSelf);
+		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+		// Paused again, the opening tap still cannot close it, and Escape resumes.
+		Host.PressKey(KeyCode.Escape);
+		Host.Step();
+		Click("PauseBlocker");
+		Assert.True(PauseManager.IsPaused());
+		Host.PressKey(KeyCode.Escape);
+		Host.Step();
+		Assert.False(PauseManager.IsPaused());
+	}
+
+	[Fact]
+	public void SpinnerTurnsOneStepEachFrameWhateverItsLength()
 	{
 		Launch("MainMenu");
-		var spinner = new GameObject("Spinner").AddComponent<EndlessRotation>();
-		spinner.speed = new Vector3(0, 0, 10);
+		var spinner = Find("Spinner").transform;
+		float z = spinner.localEulerAngles.z;
 		Host.Step();
+		Host.Step(0.5f);
 		Host.Step();
-		Host.Step();
-		Assert.Equal(30f, spinner.transform.localEulerAngles.z, 3);
+		Assert.Equal(z + 3, spinner.localEulerAngles.z, 3);
 	}
 
 	class Counter : ButtonClickHandler

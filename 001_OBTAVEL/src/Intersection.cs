@@ -118,6 +118,7 @@ public class Intersection:MonoBehaviour
 		{
 			//выводим машину с перекрёстка
             if (other.transform.root.GetComponent<CarEngine>()) list_CarsOnIntersection.Remove(other.transform.root.GetComponent<CarEngine>());
+            if (other.transform.root.GetComponent<CarEngine>()) other.transform.root.GetComponent<CarEngine>().isCarOnIntersection = false;
 			
 			//отпускаем первую в списке машину
             if (list_CarsOnIntersection.Count > 0) list_CarsOnIntersection[0].MakeMeBraking(false);
