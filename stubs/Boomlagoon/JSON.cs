@@ -5,7 +5,7 @@ using System.Text.Json;
 
 namespace Boomlagoon.JSON
 {
-	public enum JSONValueType { String, Number, Object, Array, Boolean, Null }
+	public enum JSONValueType { String, Object, Null }
 
 	public class JSONValue
 	{
@@ -18,11 +18,7 @@ namespace Boomlagoon.JSON
 			switch (e.ValueKind)
 			{
 				case JsonValueKind.String: Type = JSONValueType.String; Str = e.GetString(); break;
-				case JsonValueKind.Number: Type = JSONValueType.Number; break;
 				case JsonValueKind.Object: Type = JSONValueType.Object; Obj = new JSONObject(e); break;
-				case JsonValueKind.Array: Type = JSONValueType.Array; break;
-				case JsonValueKind.True:
-				case JsonValueKind.False: Type = JSONValueType.Boolean; break;
 				default: Type = JSONValueType.Null; break;
 			}
 		}

@@ -8,7 +8,7 @@ namespace DG.Tweening
 {
 	public delegate void TweenCallback();
 
-	public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic }
+	public enum Ease { Linear, OutQuad, InCubic }
 
 	public class Tween
 	{
@@ -34,11 +34,7 @@ namespace DG.Tweening
 			switch (e)
 			{
 				case Ease.Linear: return t;
-				case Ease.InQuad: return t * t;
-				case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
 				case Ease.InCubic: return t * t * t;
-				case Ease.OutCubic: return 1 - (1 - t) * (1 - t) * (1 - t);
-				case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - 4 * (1 - t) * (1 - t) * (1 - t);
 				default: return 1 - (1 - t) * (1 - t);
 			}
 		}
@@ -113,8 +109,6 @@ namespace DG.Tweening
 	public static class TweenSettingsExtensions
 	{
 		public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
-		public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.isIndependentUpdate = isIndependentUpdate; return t; }
-		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
 		public static T SetAs<T>(this T t, TweenParams p) where T : Tween { p.Apply(t); return t; }
 	}
 

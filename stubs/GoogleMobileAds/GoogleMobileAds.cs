@@ -16,14 +16,12 @@ namespace GoogleMobileAds.Api
 
 	public class AdRequest
 	{
-		public bool? TagForChildDirectedTreatment { get; private set; }
-		public Dictionary<string, string> Extras { get; private set; }
 
 		public class Builder
 		{
-			readonly AdRequest request = new AdRequest { Extras = new Dictionary<string, string>() };
-			public Builder TagForChildDirectedTreatment(bool tag) { request.TagForChildDirectedTreatment = tag; return this; }
-			public Builder AddExtra(string key, string value) { request.Extras[key] = value; return this; }
+			readonly AdRequest request = new AdRequest();
+			public Builder TagForChildDirectedTreatment(bool tag) { return this; }
+			public Builder AddExtra(string key, string value) { return this; }
 			public AdRequest Build() { return request; }
 		}
 	}
@@ -33,9 +31,7 @@ namespace GoogleMobileAds.Api
 	public class AdSize
 	{
 		public static readonly AdSize SmartBanner = new AdSize(0, 0);
-		public int Width { get; private set; }
-		public int Height { get; private set; }
-		public AdSize(int width, int height) { Width = width; Height = height; }
+		public AdSize(int width, int height) { }
 	}
 
 	public class BannerView

@@ -10,7 +10,6 @@ namespace UnityEngine
 		internal List<Component> m_Components = new List<Component>();
 		internal bool m_ActiveSelf = true, m_DontDestroy, m_Asset;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }
 		public GameObject(string name, params Type[] components)
 		{
@@ -42,9 +41,7 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var rt in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (rt != null && !rt.IsAbstract && GetComponent(rt) == null) AddComponent(rt);
-			if (componentType == typeof(Transform)) return transform;
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			if (componentType == typeof(RectTransform))
 			{
 				if (transform is RectTransform) return transform;
@@ -73,7 +70,6 @@ namespace UnityEngine
 			return default(T);
 		}
 		public Component GetComponent(Type type) { return m_Components.Find(c => type.IsInstanceOfType(c) && !c.m_Destroyed); }
-		public Component GetComponent(string type) { return m_Components.Find(c => c.GetType().Name == type && !c.m_Destroyed); }
 		public T[] GetComponents<T>()
 		{
 			var list = new List<T>();
@@ -109,26 +105,12 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		// By name only: the game names no paths.
 		public static GameObject Find(string name)
 		{
-			int slash = name.Length > 1 ? name.IndexOf('/', 1) : -1;
-			string first = slash < 0 ? name.TrimStart('/') : name.Substring(0, slash).TrimStart('/');
-			foreach (var go in s_All.ToArray())
-			{
-				if (!go || go.IsAsset || go.name != first || name.StartsWith("/") && go.transform.m_Parent != null) continue;
-				var t = slash < 0 ? go.transform : go.transform.Find(name.Substring(slash + 1));
-				if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-			}
-			return null;
-		}
-		public static GameObject FindWithTag(string tag) { var all = FindGameObjectsWithTag(tag); return all.Length > 0 ? all[0] : null; }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return s_All.FindAll(go => go && !go.IsAsset && go.activeInHierarchy && go.tag == tag).ToArray();
+			return s_All.Find(go => go && !go.IsAsset && go.name == name && go.activeInHierarchy);
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool found = false;

@@ -129,7 +129,6 @@ namespace UnityEngine
 			s_Loads.Clear(); s_Destroys.Clear(); s_Pending.Clear();
 			s_Defer = 0; s_ActiveScene = -1;
 			OpenedUrls.Clear(); Errors.Clear(); QuitCalled = false;
-			Application.targetFrameRate = -1;
 			Screen.sleepTimeout = SleepTimeout.SystemSetting;
 			foreach (var t in typeof(Host).Assembly.GetTypes())
 			{
@@ -176,8 +175,6 @@ namespace UnityEngine
 				if (s_Destroys[i].time <= Time.s_Time + 1e-6) { var o = s_Destroys[i].obj; s_Destroys.RemoveAt(i--); Object.DestroyNow(o); }
 			foreach (var (op, index) in s_Loads.ToArray())
 			{
-				op.m_Progress = 0.9f;
-				if (!op.allowSceneActivation) continue;
 				s_Loads.Remove((op, index));
 				LoadNow(index);
 				op.Complete();

@@ -8,14 +8,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public static void print(object message) { Debug.Log(message); }
-		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
-		public Coroutine StartCoroutine(string methodName, object value = null)
-		{
-			var m = FindMethod(GetType(), methodName, value == null ? 0 : 1);
-			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
-		}
-		Coroutine StartCoroutine(IEnumerator routine, string name)
+		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
 			if (!gameObject.activeInHierarchy || gameObject.IsAsset)
@@ -23,7 +16,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + gameObject.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { m_Owner = this, m_Name = name, m_Root = routine };
+			var c = new Coroutine { m_Owner = this, m_Root = routine };
 			c.m_Stack.Push(routine);
 			Coroutine.s_All.Add(c);
 			c.Resume();
@@ -31,7 +24,6 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Done = true; }
 		public void StopCoroutine(IEnumerator routine) { foreach (var c in Coroutine.s_All) if (c.m_Owner == this && c.m_Root == routine) c.m_Done = true; }
-		public void StopCoroutine(string methodName) { foreach (var c in Coroutine.s_All) if (c.m_Owner == this && c.m_Name == methodName) c.m_Done = true; }
 		public void StopAllCoroutines() { foreach (var c in Coroutine.s_All) if (ReferenceEquals(c.m_Owner, this)) c.m_Done = true; }
 
 		internal sealed class Call { internal MonoBehaviour owner; internal string name; internal double time; internal float rate; internal bool done; }
@@ -42,10 +34,6 @@ namespace UnityEngine
 		{
 			s_Calls.Add(new Call { owner = this, name = methodName, time = Time.s_Time + time, rate = repeatRate });
 		}
-		public void CancelInvoke() { CancelInvoke(null); }
-		public void CancelInvoke(string methodName) { foreach (var c in s_Calls) if (c.owner == this && (methodName == null || c.name == methodName)) c.done = true; }
-		public bool IsInvoking() { return IsInvoking(null); }
-		public bool IsInvoking(string methodName) { return s_Calls.Exists(c => !c.done && c.owner == this && (methodName == null || c.name == methodName)); }
 
 		internal static void RunCalls()
 		{
@@ -85,34 +73,16 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return m_Predicate(); } }
 	}
 
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> m_Predicate;
-		public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-		public override bool keepWaiting { get { return !m_Predicate(); } }
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool m_Done;
-		internal float m_Progress;
-		Action<AsyncOperation> m_Completed;
 		public bool isDone { get { return m_Done; } }
-		public float progress { get { return m_Progress; } }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
-		public event Action<AsyncOperation> completed
-		{
-			add { if (m_Done) value(this); else m_Completed += value; }
-			remove { m_Completed -= value; }
-		}
+		public float progress { get { return m_Done ? 1f : 0f; } }
+		public event Action<AsyncOperation> completed;
 		internal void Complete()
 		{
 			m_Done = true;
-			m_Progress = 1f;
-			var c = m_Completed;
-			m_Completed = null;
-			c?.Invoke(this);
+			completed?.Invoke(this);
 		}
 	}
 
@@ -120,7 +90,6 @@ namespace UnityEngine
 	{
 		internal static List<Coroutine> s_All = new List<Coroutine>();
 		internal MonoBehaviour m_Owner;
-		internal string m_Name;
 		internal IEnumerator m_Root;
 		internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
 		internal bool m_Done;

@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
 		public HideFlags hideFlags { get; set; }
-		public int GetInstanceID() { return m_Id; }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
@@ -24,19 +23,16 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object other) { return (other == null || other is Object) && this == (Object)other; }
 		public override int GetHashCode() { return m_Id; }
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static T Instantiate<T>(T original) where T : Object { return Clone(original, null, false, null, null); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return Clone(original, parent, false, null, null); }
 		public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object { return Clone(original, parent, instantiateInWorldSpace, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Clone(original, null, true, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return Clone(original, parent, true, position, rotation); }
 
 		public static void Destroy(Object obj, float t = 0f)
 		{
 			if (obj) Host.s_Destroys.Add((obj, Time.s_Time + t));
 		}
-		public static void DestroyImmediate(Object obj) { DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -84,15 +80,8 @@ namespace UnityEngine
 		static T Clone<T>(T original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation) where T : Object
 		{
 			if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
-			if (srcGo == null)
-			{
-				var copy = (Object)RuntimeHelpers.GetUninitializedObject(original.GetType());
-				CopyFields(original, copy, original.GetType(), typeof(object), new Dictionary<object, object>(ReferenceEqualityComparer.Instance));
-				copy.m_Id = ++s_NextId;
-				copy.name = original.name + "(Clone)";
-				return (T)copy;
-			}
+			// The game clones GameObjects only.
+			GameObject srcGo = original as GameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			Host.s_Defer++;
 			try
@@ -181,5 +170,5 @@ namespace UnityEngine
 		}
 	}
 
-	public enum HideFlags { None = 0, HideInHierarchy = 1 }
+	public enum HideFlags { HideInHierarchy = 1 }
 }

@@ -95,8 +95,7 @@ namespace UnityEngine
 
 	public enum ForceMode { Force = 0, Impulse = 1 }
 
-	[Flags]
-	public enum RigidbodyConstraints { None = 0, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112 }
+	public enum RigidbodyConstraints { None = 0, FreezeRotation = 112 }
 
 	/// <summary>
 	/// A body (mass 1) moved by its velocity each step; once set moving, gravity pulls it back to the
@@ -108,7 +107,7 @@ namespace UnityEngine
 		public bool isKinematic { get; set; }
 		public RigidbodyConstraints constraints { get; set; }
 		public Vector3 centerOfMass { get; set; }
-		Vector3 m_Accel, m_AngularVelocity, m_AngularAccel;
+		Vector3 m_Accel, m_AngularVelocity;
 		bool m_Moving;
 		float m_RestY;
 
@@ -116,19 +115,15 @@ namespace UnityEngine
 		{
 			if (mode == ForceMode.Force) m_Accel += force; else velocity += force;
 		}
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
-		{
-			if (mode == ForceMode.Force) m_AngularAccel += torque; else m_AngularVelocity += torque;
-		}
+		// The game only spins bodies by impulses.
+		public void AddTorque(Vector3 torque, ForceMode mode) { m_AngularVelocity += torque; }
 
 		internal void Step(float dt)
 		{
-			Vector3 v = velocity + m_Accel * dt, w = m_AngularVelocity + m_AngularAccel * dt;
-			m_Accel = m_AngularAccel = Vector3.zero;
+			Vector3 v = velocity + m_Accel * dt, w = m_AngularVelocity;
+			m_Accel = Vector3.zero;
 			if (isKinematic) { m_Moving = false; return; }
-			if ((constraints & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0;
-			if ((constraints & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0;
-			if ((constraints & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0;
+			if (constraints == RigidbodyConstraints.FreezeRotation) w = Vector3.zero;
 			// Unity's default top spin, in radians per second.
 			if (w.magnitude > 7) w = w.normalized * 7;
 			if (!m_Moving)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs: int, float and string values kept in a file under Application.persistentDataPath.
+// Stand-in for Unity's PlayerPrefs: int and string values kept in a file under Application.persistentDataPath.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -21,7 +21,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Values are stored with their type: "i:", "f:" or "s:" before the text.
+		// Values are stored with their type: "i:" or "s:" before the text.
 		static string Get(string key, char type)
 		{
 			return Values.TryGetValue(key, out var v) && v[0] == type ? v.Substring(2) : null;
@@ -29,14 +29,11 @@ namespace UnityEngine
 		static void Set(string key, char type, string value) { Values[key] = type + ":" + value; Save(); }
 
 		public static int GetInt(string key, int defaultValue = 0) { var v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key, float defaultValue = 0f) { var v = Get(key, 'f'); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, 's') ?? defaultValue; }
 		public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, 's', value); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 
 		public static void Save()
 		{

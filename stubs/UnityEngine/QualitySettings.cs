@@ -19,8 +19,7 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		public static Color color { get; set; } = Color.white;
-		static void ResetStatics() { color = Color.white; }
+		public static Color color { get; set; }
 		public static bool Button(Rect position, string text) { return false; }
 	}
 }

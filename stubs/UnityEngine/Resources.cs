@@ -32,11 +32,8 @@ namespace UnityEngine
 		static string SourceDir([CallerFilePath] string file = "") { return Path.GetDirectoryName(file); }
 
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type systemTypeInstance) { return Assets(path, false, systemTypeInstance).FirstOrDefault(); }
 		public static T[] LoadAll<T>(string path) where T : Object { return Assets(path, true, typeof(T)).Cast<T>().ToArray(); }
-		public static Object[] LoadAll(string path) { return Assets(path, true, typeof(Object)).ToArray(); }
-		public static T GetBuiltinResource<T>(string path) where T : Object { return (T)GetBuiltinResource(typeof(T), path); }
 		public static Object GetBuiltinResource(Type type, string path)
 		{
 			var o = (Object)Activator.CreateInstance(type, true);
@@ -48,19 +45,12 @@ namespace UnityEngine
 		{
 			path = path.Replace('\\', '/').Trim('/');
 			foreach (var (p, go) in s_Prefabs)
-				if (go && (folder ? path == "" || p.StartsWith(path + "/") : p == path))
-				{
-					Object a = typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : go;
-					if (type.IsInstanceOfType(a)) yield return a;
-				}
-			var dir = Path.Combine(Root, folder ? path : Path.GetDirectoryName(path));
-			if (Root == "" || !Directory.Exists(dir)) yield break;
-			var files = folder ? Directory.GetFiles(dir, "*", SearchOption.AllDirectories)
-				: Directory.GetFiles(dir).Where(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path)).ToArray();
-			Array.Sort(files, StringComparer.Ordinal);
-			foreach (var f in files)
+				if (go && (folder ? p.StartsWith(path + "/") : p == path) && type.IsInstanceOfType(go)) yield return go;
+			// Files hold text and sounds only, never what a folder is loaded for (prefabs).
+			var dir = Path.Combine(Root, Path.GetDirectoryName(path));
+			if (folder || Root == "" || !Directory.Exists(dir)) yield break;
+			foreach (var f in Directory.GetFiles(dir).Where(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(path)))
 			{
-				if (f.EndsWith(".meta")) continue;
 				var a = LoadFile(f);
 				if (type.IsInstanceOfType(a)) yield return a;
 			}
@@ -70,12 +60,7 @@ namespace UnityEngine
 		{
 			if (s_Cache.TryGetValue(file, out var o) && o) return o;
 			var bytes = File.ReadAllBytes(file);
-			switch (Path.GetExtension(file).ToLowerInvariant())
-			{
-				case ".wav": case ".mp3": case ".ogg": o = new AudioClip(bytes); break;
-				case ".png": case ".jpg": case ".jpeg": var t = new Texture2D(2, 2); t.LoadImage(bytes); o = t; break;
-				default: o = new TextAsset(bytes); break;
-			}
+			o = file.EndsWith(".wav") ? new AudioClip(bytes) : new TextAsset(bytes);
 			o.name = Path.GetFileNameWithoutExtension(file);
 			return s_Cache[file] = o;
 		}
@@ -86,13 +71,9 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly byte[] m_Bytes;
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 		// Decoded as UTF-8 with a byte order mark kept as its first character.
 		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
-		public byte[] bytes { get { return m_Bytes; } }
-		public override string ToString() { return text; }
 	}
 
 	public sealed class AudioClip : Object
@@ -102,7 +83,6 @@ namespace UnityEngine
 		public int frequency { get; private set; }
 		public float length { get { return frequency == 0 ? 0f : (float)samples / frequency; } }
 
-		AudioClip() { }
 		// Reads the format and the size of the samples from a WAV header; other data gives a clip of no length.
 		internal AudioClip(byte[] b)
 		{

@@ -7,8 +7,6 @@ namespace UnityEngine.SceneManagement
 		public int buildIndex { get; internal set; }
 	}
 
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
-
 	public static class SceneManager
 	{
 		public static Scene GetActiveScene()
@@ -17,15 +15,12 @@ namespace UnityEngine.SceneManagement
 			return new Scene { name = i < 0 ? "" : Host.s_Scenes[i].name, buildIndex = i };
 		}
 		public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
-		public static void LoadScene(int sceneBuildIndex) { LoadSceneAsync(sceneBuildIndex); }
-		public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(Host.s_Scenes.FindIndex(s => s.name == sceneName), sceneName); }
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, "#" + sceneBuildIndex); }
-
-		static AsyncOperation LoadSceneAsync(int index, string name)
+		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
-			if (index < 0 || index >= Host.s_Scenes.Count)
+			int index = Host.s_Scenes.FindIndex(s => s.name == sceneName);
+			if (index < 0)
 			{
-				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
+				Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings");
 				return null;
 			}
 			var op = new AsyncOperation();

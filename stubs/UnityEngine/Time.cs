@@ -8,7 +8,6 @@ namespace UnityEngine
 
 		public static float time { get { return (float)s_Time; } }
 		public static float unscaledTime { get { return (float)s_Unscaled; } }
-		public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static int frameCount { get; private set; }

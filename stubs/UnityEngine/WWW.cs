@@ -14,17 +14,14 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			m_Task = Get(Redirect(url));
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return m_Task.IsCompleted; } }
 		public override bool keepWaiting { get { return !isDone; } }
 		public string error { get { return isDone ? m_Error : null; } }
 		public byte[] bytes { get { return isDone && m_Task.Result != null ? m_Task.Result : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public Texture2D texture { get { var t = new Texture2D(2, 2); t.LoadImage(bytes); return t; } }
 		public void Dispose() { }
 
 		async Task<byte[]> Get(string address)

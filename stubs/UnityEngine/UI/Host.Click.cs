@@ -17,7 +17,7 @@ namespace UnityEngine
 				foreach (var c in t.GetComponents<Component>())
 					if (c is IPointerClickHandler h && (!(c is Behaviour b) || b.isActiveAndEnabled)) handlers.Add(h);
 				if (handlers.Count == 0) continue;
-				var data = new PointerEventData(EventSystem.current) { position = Input.mousePosition, pointerPress = t.gameObject };
+				var data = new PointerEventData(EventSystem.current);
 				foreach (var h in handlers) h.OnPointerClick(data);
 				return;
 			}

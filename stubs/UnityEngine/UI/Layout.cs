@@ -7,23 +7,14 @@ namespace UnityEngine.UI
 	{
 		public RectTransform content { get; set; }
 		public RectTransform viewport { get; set; }
-		public bool horizontal { get; set; } = true;
-		public bool vertical { get; set; } = true;
-		public Vector2 velocity { get; set; }
-		public float horizontalNormalizedPosition { get; set; }
-		public float verticalNormalizedPosition { get; set; }
-		public Vector2 normalizedPosition
-		{
-			get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
-			set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; }
-		}
+		public bool horizontal { get; set; }
 	}
 
 	public class Mask : UIBehaviour { }
 
 	public abstract class LayoutGroup : UIBehaviour
 	{
-		public RectOffset padding { get; set; } = new RectOffset();
+		public RectOffset padding { get; set; }
 	}
 
 	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
@@ -36,11 +27,10 @@ namespace UnityEngine.UI
 
 	public class CanvasScaler : UIBehaviour
 	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-		public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+		public enum ScaleMode { ScaleWithScreenSize = 1 }
+		public enum ScreenMatchMode { Expand = 1 }
 		public ScaleMode uiScaleMode { get; set; }
 		public ScreenMatchMode screenMatchMode { get; set; }
-		public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
 	}
 
 	public class GraphicRaycaster : UIBehaviour { }

@@ -7,10 +7,10 @@ namespace UnityEngine.UI
 {
 	public class Selectable : UIBehaviour
 	{
-		public enum Transition { None, ColorTint, SpriteSwap, Animation }
+		public enum Transition { None }
 		public bool interactable { get; set; } = true;
 		public Graphic targetGraphic { get; set; }
-		public Transition transition { get; set; } = Transition.ColorTint;
+		public Transition transition { get; set; }
 
 		// A disabled CanvasGroup is ignored; ignoreParentGroups stops the walk up, as in Unity.
 		public virtual bool IsInteractable()
@@ -40,10 +40,10 @@ namespace UnityEngine.UI
 
 	public class Toggle : Selectable, IPointerClickHandler
 	{
-		public enum ToggleTransition { None, Fade }
+		public enum ToggleTransition { None }
 		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
 		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
-		public ToggleTransition toggleTransition { get; set; } = ToggleTransition.Fade;
+		public ToggleTransition toggleTransition { get; set; }
 		bool m_IsOn;
 		public bool isOn
 		{
@@ -59,23 +59,6 @@ namespace UnityEngine.UI
 
 	public class InputField : Selectable
 	{
-		[Serializable] public class SubmitEvent : UnityEvent<string> { }
-		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
-		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
-		public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
 		public Text textComponent { get; set; }
-		string m_Text = "";
-		public string text
-		{
-			get { return m_Text; }
-			set
-			{
-				value = value ?? "";
-				if (m_Text == value) return;
-				m_Text = value;
-				if (textComponent) textComponent.text = value;
-				onValueChanged.Invoke(value);
-			}
-		}
 	}
 }
