@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -105,7 +106,7 @@ namespace Example
 			var s = new StringBuilder();
 			s.AppendFormat("[{0}] time {1:0.0}s{2}, stars {3}\n", SceneManager.GetActiveScene().name, Time.time,
 				Time.timeScale == 1 ? "" : ", time scale " + Time.timeScale.ToString("0.00"), PlayerPrefs.GetInt("starsCount"));
-			Line(s, "texts", Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.name + " \"" + t.text + "\""));
+			Line(s, "texts", Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.name + " \"" + t.text.Trim().Replace('\n', ' ') + "\""));
 			Line(s, "buttons", Object.FindObjectsOfType<Button>().Where(b => b.interactable).Select(b => b.name));
 			var game = GameController.instance;
 			if (game)
@@ -117,6 +118,10 @@ namespace Example
 			Line(s, "levels", Object.FindObjectsOfType<MapItem>().Select(m => m.currentLevelName + "_" + m.currentHard + (m.isLevelUnlocked ? " open " : " locked ")
 				+ m.GetComponentsInChildren<Animator>().Count(a => a.name.StartsWith("Star") && (a.GetBool("enabled") || a.GetBool("Trigger"))) + "*"));
 			Line(s, "meshes", Object.FindObjectsOfType<MeshFilter>().GroupBy(f => f.transform.root.name).Select(g => g.Key + " " + g.Count() + " (" + g.Sum(f => f.mesh.vertices.Length) + " vertices)"));
+			Line(s, "ads", BannerView.all.Where(b => b.visible).Select(b => "banner " + b.position)
+				.Concat(new[] { "interstitials " + InterstitialAd.shows, "rewarded " + RewardedAd.shows }));
+			Line(s, "reminders", NativeNotifications.scheduled.Select(n => "\"" + n.message + "\" " + n.targetTime.ToString("ddd HH:mm")));
+			Line(s, "opened", Host.OpenedUrls);
 			var shop = Object.FindObjectOfType<ShopController>();
 			if (shop)
 			{

@@ -56,7 +56,8 @@ namespace UnityEngine
 			var data = Environment.GetEnvironmentVariable("OBTAVEL_DATA_PATH");
 			PersistentDataPath = string.IsNullOrEmpty(data) ? Path.Combine(Path.GetTempPath(), "obtavel-data") : data;
 			InternetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			SystemLanguage = SystemLanguage.English;
+			SystemLanguage language;
+			SystemLanguage = Enum.TryParse(Environment.GetEnvironmentVariable("OBTAVEL_LANGUAGE"), out language) ? language : SystemLanguage.English;
 			ScreenWidth = 1080;
 			ScreenHeight = 1920;
 			Dpi = 420f;
