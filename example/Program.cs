@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using GoogleMobileAds.Api;
+using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -122,6 +123,11 @@ namespace Example
 				.Concat(new[] { "interstitials " + InterstitialAd.shows, "rewarded " + RewardedAd.shows }));
 			Line(s, "reminders", NativeNotifications.scheduled.Select(n => "\"" + n.message + "\" " + n.targetTime.ToString("ddd HH:mm")));
 			Line(s, "opened", Host.OpenedUrls);
+			Line(s, "sounds", Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && a.clip).Select(a => a.clip.name));
+			Line(s, "cows", Object.FindObjectsOfType<Animator>().Where(a => a.GetComponent<CowController>() || a.GetComponent<SingleCowController>())
+				.Select(a => a.name + (a.GetBool("isDead") ? " dead" : a.GetBool("isWalking") ? " walking" : " standing") + " z=" + a.transform.position.z.ToString("0")));
+			Line(s, "effects", Object.FindObjectsOfType<Transform>().Where(t => t.name.StartsWith("Confetti")).Select(t => t.name));
+			Line(s, "leaderboards", PlayGamesPlatform.scores.Select(p => p.Key + " best " + p.Value + (PlayGamesPlatform.shownLeaderboards.Contains(p.Key) ? " (shown)" : "")));
 			var shop = Object.FindObjectOfType<ShopController>();
 			if (shop)
 			{

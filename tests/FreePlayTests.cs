@@ -18,6 +18,11 @@ public class FreePlayTests
 		Click("Level (2)/ButtonPlay");
 		Host.Run(1.5f);
 		Assert.Equal("Level_2_Enf", Scene);
+		// The map's last played level is where the free-play map opens.
+		PlayerPrefs.SetInt("LastLevel", 2);
+		Relaunch("MapInfinity");
+		Assert.Equal("Level 2", Text("TextLevelNumber"));
+		Assert.False(Find("ButtonNext").GetComponent<Button>().interactable);
 	}
 
 	[Fact]

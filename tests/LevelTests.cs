@@ -171,6 +171,7 @@ public class LevelTests
 		Assert.Equal(streetWaits, x == street.transform.position.x);
 		Host.Run(4.5f);
 		Assert.Empty(crossing.list_CarsOnIntersection);
+		Assert.DoesNotContain(Game.list_Cars, c => c.isCarOnIntersection);
 		Assert.True(street.transform.position.x > 8);
 	}
 

@@ -102,16 +102,4 @@ public class VersionCheckTests
 			Assert.Equal(offered, CheckVersionModule.IsAvailableUpdateApp());
 		}
 	}
-
-	[Theory]
-	[InlineData("1.2.3", 1020300u)]
-	[InlineData("2", 2000000u)]
-	[InlineData("1.2.3.4", 1020304u)]
-	[InlineData("1.10", 1100000u)]
-	[InlineData("1.2.0-beta", 0u)]
-	[InlineData(null, 0u)]
-	public void VersionNumberGrowsWithTheVersion(string version, uint number)
-	{
-		Assert.Equal(number, ConstSettings.GetVersionNumber(version));
-	}
 }

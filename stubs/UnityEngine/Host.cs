@@ -192,11 +192,5 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key) { Input.s_QueuedKeys.Add(key); }
 		public static void SetMouse(Vector3 screenPos, bool pressed) { Input.s_QueuedMouse.Enqueue((screenPos, pressed)); }
 		public static void Touch(Vector2 screenPos) { Input.s_QueuedTouches.Add(screenPos); }
-
-		// The app going to the background (true) or back (false): OnApplicationPause on the live behaviours.
-		public static void ApplicationPause(bool paused)
-		{
-			foreach (var c in Component.s_Life.ToArray()) if (c.m_OnEnabled && !c.m_Destroyed) c.Message("OnApplicationPause", paused);
-		}
 	}
 }
