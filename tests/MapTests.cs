@@ -43,6 +43,9 @@ public class MapTests
 		Assert.Contains(Voices(), new[] { "n-1", "n-2", "n-3" }.Contains);
 		Host.Run(2);
 		Assert.Equal(Color.green, Tint("Level (1)/ButtonPlay/Image"));
+		Click("ButtonNext");
+		Click("ButtonPrev");
+		Host.Run(2);
 		Assert.InRange(Find("Rotor").transform.localEulerAngles.z, 200, 220);
 		Click("Level (1)/ButtonPlay");
 		Host.Run(1.5f);
@@ -57,6 +60,7 @@ public class MapTests
 	public void ArrowsAndSwipesScrollTheMap()
 	{
 		Launch("Map", () => PlayerPrefs.SetInt("LastLevel", 2));
+		Assert.Equal("Level 2", Find("TextLevelNumber").GetComponent<Text>().text);
 		var next = Find("ButtonNext").GetComponent<Button>();
 		var prev = Find("ButtonPrev").GetComponent<Button>();
 		Assert.True(Find("Level (2)/Easy").GetComponent<Button>().interactable);
@@ -106,25 +110,27 @@ public class MapTests
 	public void WatchingAnAdUnlocksALockedLevel()
 	{
 		Launch("Map");
-		Click("Level (1)/Hard");
-		Assert.Equal("Hard", Find("PanelAward/TextDifficulty").GetComponent<Text>().text);
+		Click("ButtonNext");
+		Click("Level (2)/Easy");
+		Assert.Equal("Easy", Find("PanelAward/TextDifficulty").GetComponent<Text>().text);
 		Click("ButtonClose");
 		Assert.Null(Find("PanelAward"));
-		Assert.False(Item(1, "Hard").isLevelUnlocked);
+		Assert.False(Item(2, "Easy").isLevelUnlocked);
 
-		Click("Level (1)/Hard");
+		Click("Level (2)/Easy");
 		Click("ButtonWatchAd");
 		Host.Step();
 		Assert.Null(Find("PanelAward"));
-		Assert.True(Item(1, "Hard").isLevelUnlocked);
-		Assert.Equal(-1, PlayerPrefs.GetInt("Level_1_Hardstars"));
+		Assert.True(Item(2, "Easy").isLevelUnlocked);
+		Assert.Equal(-1, PlayerPrefs.GetInt("Level_2_Easystars"));
 
 		Relaunch("Map");
-		Assert.True(Item(1, "Hard").isLevelUnlocked);
-		Click("Level (1)/Hard");
-		Click("Level (1)/ButtonPlay");
+		Assert.True(Item(2, "Easy").isLevelUnlocked);
+		Click("ButtonNext");
+		Click("Level (2)/Easy");
+		Click("Level (2)/ButtonPlay");
 		Host.Run(1.5f);
-		Assert.Equal("Level_1_Hard", Scene);
+		Assert.Equal("Level_2_Easy", Scene);
 	}
 
 	static MapItem Item(int level, string hard)

@@ -65,6 +65,8 @@ public class MapController : MonoBehaviour
 
     void MapScroller_OnMapScrollerFocus(MapScrollItem _MapScrollItem)
     {
+        TextLevelNumber.text = "Level " + _MapScrollItem.currentLevelNumber;
+
         if (_MapScrollItem.GetComponent<MapLevelsGroup>())
         {
             MapLevelsGroup _MapLevelsGroup = _MapScrollItem.GetComponent<MapLevelsGroup>();

@@ -187,9 +187,9 @@ public class MapItem : MonoBehaviour
         switch (currentHard)
         {
             case Difficulty.Easy:
-                // Level 1 Easy is always open; other Easy levels open when the previous level has
-                // Easy or Hard stars.
-                if (currentLevelNumber == 1)
+                // Level 1 Easy is always open; other Easy levels open from their own stars (or the
+                // -1 of an ad unlock), or when the previous level has Easy or Hard stars.
+                if (currentLevelNumber == 1 || PlayerPrefs.GetInt(currentLevelName + "_" + Difficulty.Easy + "stars") != 0)
                 {
                     isLevelUnlocked = true;
                     if (goLocker)

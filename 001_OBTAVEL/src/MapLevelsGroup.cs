@@ -77,6 +77,8 @@ public class MapLevelsGroup : MonoBehaviour
         if (_MapItem.currentLevelName == "Level_" + levelNumber)
         {
             SaveLastSelectedLevel(_MapItem.currentHard);
+            lastUnlocked = _MapItem.currentHard;
+            lastUnlockedMapItem = _MapItem;
             mapButtonPlay.SetColor(_MapItem);
         }
 
