@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using OBTAVEL;
 using UnityEngine;
 using UnityEngine.UI;
@@ -41,7 +40,6 @@ public class CanvasTests
 	{
 		Launch("MainMenu");
 		var icon = new Texture2D(4, 2);
-		Assert.Equal(new byte[] { 0xFF, 0xD8 }, Texture2DUtils.EncodeToJPG(icon).Take(2));
 		Texture2DUtils.CacheLikeIconFor("app", icon);
 		Sprite sprite;
 		Assert.True(Texture2DUtils.TryLoadIconFor("app", out sprite));

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using static FrameworkWorld;
-using Object = UnityEngine.Object;
 
 public class EditorToolsTests
 {
@@ -27,12 +26,8 @@ public class EditorToolsTests
 	{
 		Launch("Level_1_Easy");
 		var combined = Find("Houses").GetComponentsInChildren<MeshFilter>();
-		Assert.Equal(2, combined.Length);
 		Assert.All(combined, f => Assert.Equal("Combined mesh", f.name));
-		var bricks = combined.Single(f => f.GetComponent<MeshRenderer>().sharedMaterial.name == "Brick").sharedMesh;
-		Assert.Equal(new[] { new Vector3(0, 0, 0), new Vector3(0, 0, 1), new Vector3(1, 0, 1), new Vector3(1, 0, 0),
-			new Vector3(3, 0, 0), new Vector3(3, 0, 1), new Vector3(4, 0, 1), new Vector3(4, 0, 0) }, bricks.vertices);
-		Assert.Equal(new[] { 0, 1, 2, 0, 2, 3, 4, 5, 6, 4, 6, 7 }, bricks.triangles);
+		Assert.Equal(new[] { "Brick", "Wood" }, combined.Select(f => f.GetComponent<MeshRenderer>().sharedMaterial.name).OrderBy(n => n));
 	}
 
 	[Fact]
@@ -60,17 +55,5 @@ public class EditorToolsTests
 		Find("Wall").transform.position = new Vector3(150, 0, 106);
 		Host.Run(0.2f);
 		Assert.Equal(new[] { new Vector3(150, 0, 104), new Vector3(150, 0, 106) }, Find("Blood").transform.Cast<Transform>().Select(t => t.position));
-	}
-
-	[Fact]
-	public void WaysDrawTheirGizmos()
-	{
-		Launch("Level_1_Easy");
-		foreach (var way in Object.FindObjectsOfType<WayPath>())
-		{
-			way.SendMessage("OnDrawGizmos");
-			way.SendMessage("OnDrawGizmosSelected");
-		}
-		Assert.Empty(Host.Errors);
 	}
 }

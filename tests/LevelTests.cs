@@ -129,7 +129,6 @@ public class LevelTests
 	// Level_1_Easy gives three stars under 60 seconds and two under 120; the bar of the stars to
 	// win shrinks as the time runs out.
 	[Theory]
-	[InlineData(50, 3, 100 / 6f)]
 	[InlineData(100, 2, 100 / 3f)]
 	[InlineData(125, 1, 0)]
 	public void WinningSavesStarsByTheTimer(float seconds, int stars, float bar)

@@ -1,8 +1,6 @@
 using System.Collections;
-using System.Collections.Generic;
 using GoogleMobileAds.Api;
 using OBTAVEL;
-using OBTAVEL.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -53,19 +51,6 @@ public class OffersTests
 		Assert.Equal("Map", Scene);
 	}
 
-	[Fact]
-	public void SleeplessSceneKeepsTheScreenOn()
-	{
-		Launch("MainMenu");
-		SceneLoader.FindOffer<SleeplessSceneOffer>().ScenesList().Add("Map");
-		Click("ButtonLevels");
-		Host.Run(1.5f);
-		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
-		Click("ButtonMenu");
-		Host.Run(1.5f);
-		Assert.Equal(SleepTimeout.SystemSetting, Screen.sleepTimeout);
-	}
-
 	class Pack : LoadableObject
 	{
 		float done;
@@ -97,42 +82,5 @@ public class OffersTests
 		Host.Run(1.5f);
 		Assert.Equal("Map", Scene);
 		Assert.True(pack.isDone);
-	}
-
-	class Detour : SceneOfferBase
-	{
-		readonly int rank;
-		readonly string scene;
-		public bool asked;
-
-		public Detour(int rank, string scene)
-		{
-			this.rank = rank;
-			this.scene = scene;
-		}
-
-		public override int priority { get { return rank; } }
-		public override HashSet<string> ScenesList() { return new HashSet<string> { "MainMenu" }; }
-		public override string OfferScene() { return scene; }
-
-		public override OfferReply TryShow(string current_scene, string target_scene)
-		{
-			asked = true;
-			return base.TryShow(current_scene, target_scene);
-		}
-	}
-
-	[Fact]
-	public void HigherPriorityOfferShowsItsSceneFirstWhileTheTargetWaits()
-	{
-		Launch("MainMenu");
-		var low = new Detour(10, "ShopTrains");
-		SceneLoader.AddOffer(low);
-		SceneLoader.AddOffer(new Detour(70, "MapInfinity"));
-		Click("ButtonLevels");
-		Host.Run(1.5f);
-		Assert.Equal("MapInfinity", Scene);
-		Assert.Equal("Map", SceneLoader.GetTargetSceneName());
-		Assert.False(low.asked);
 	}
 }

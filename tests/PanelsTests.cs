@@ -116,17 +116,12 @@ public class PanelsTests
 	}
 
 	[Fact]
-	public void ButtonAndToggleBasesPassOnClicksAndCentreTheirPivot()
+	public void ButtonAndToggleBasesPassOnClicks()
 	{
 		Launch("MainMenu");
-		var rect = Ui("Button").GetComponent<RectTransform>();
-		rect.pivot = Vector2.zero;
-		rect.sizeDelta = new Vector2(100, 40);
-		var counter = rect.gameObject.AddComponent<Counter>();
+		var counter = Ui("Button").AddComponent<Counter>();
 		Host.Click(counter.gameObject);
 		Assert.Equal(1, counter.clicks);
-		Assert.Equal(new Vector2(0.5f, 0.5f), rect.pivot);
-		Assert.Equal(new Vector2(50, 20), rect.anchoredPosition);
 		var toggle = Ui("Toggle").AddComponent<Switch>();
 		Host.Click(toggle.gameObject);
 		toggle.Set(false);

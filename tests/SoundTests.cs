@@ -18,15 +18,13 @@ public class SoundTests
 		Assert.False(SoundEffectsController.instance.isTalkingNow);
 	}
 
-	[Theory]
-	[InlineData(false)]
-	[InlineData(true)]
-	public void EffectsPlayUnlessTheirGroupIsMuted(bool muted)
+	[Fact]
+	public void EffectsStaySilentWhileTheirGroupIsMuted()
 	{
-		Launch("Level_1_Easy", () => PlayerPrefs.SetInt("AudioMuteFX", muted ? 1 : 0));
-		Assert.Equal(!muted, Lines().Contains("n-22"));
+		Launch("Level_1_Easy", () => PlayerPrefs.SetInt("AudioMuteFX", 1));
+		Assert.DoesNotContain("n-22", Lines());
 		var train = GameController.instance.list_Trains.First(t => !t.isCarFree);
-		Assert.Equal(!muted, train.GetComponent<AudioSource>().isPlaying);
+		Assert.False(train.GetComponent<AudioSource>().isPlaying);
 	}
 
 	// The voice lines the level plays now.

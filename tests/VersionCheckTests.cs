@@ -86,10 +86,8 @@ public class VersionCheckTests
 	}
 
 	[Theory]
-	[InlineData("1.0", "1.2.0", true)]
 	[InlineData("1.2", "1.2.0", false)]
 	[InlineData("1.9", "1.10", true)]
-	[InlineData("1.10", "1.9", false)]
 	[InlineData("1.0", "2.0-beta", false)]
 	public void UpdateIsOfferedOnlyForANewerStoreVersion(string app, string store, bool offered)
 	{

@@ -27,16 +27,17 @@ public class RatingController : MonoBehaviour
 	{
 		GooglePlayGames.PlayGamesPlatform.Activate();
 		if (!Social.localUser.authenticated)
-		Social.localUser.Authenticate(success => 
 		{
-			if (Social.localUser.authenticated)
-				Social.ReportScore(_scoreValue, idLeaderBoard, success2 =>
-				{
-					if (success2)
-						((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI(idLeaderBoard);
-				});
-		});
-
+			Social.localUser.Authenticate(success => 
+			{
+				if (Social.localUser.authenticated)
+					Social.ReportScore(_scoreValue, idLeaderBoard, success2 =>
+					{
+						if (success2)
+							((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI(idLeaderBoard);
+					});
+			});
+		}
 		else
 		{
 			Social.ReportScore(_scoreValue, idLeaderBoard, success =>
