@@ -10,6 +10,7 @@ namespace UnityEngine
 	{
 		static readonly HttpClient s_Client = new HttpClient();
 		readonly Task<byte[]> m_Task;
+		readonly int m_Frame = Time.frameCount;
 		string m_Error;
 
 		public WWW(string url)
@@ -17,7 +18,8 @@ namespace UnityEngine
 			m_Task = Get(Redirect(url));
 		}
 
-		public bool isDone { get { return m_Task.IsCompleted; } }
+		// From the frame after the request on, waits for the reply: done by the next frame however fast frames run.
+		public bool isDone { get { if (Time.frameCount > m_Frame) m_Task.Wait(); return m_Task.IsCompleted; } }
 		public override bool keepWaiting { get { return !isDone; } }
 		public string error { get { return isDone ? m_Error : null; } }
 		public byte[] bytes { get { return isDone && m_Task.Result != null ? m_Task.Result : new byte[0]; } }
