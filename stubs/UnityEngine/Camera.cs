@@ -59,12 +59,17 @@ namespace UnityEngine
 
 	public static partial class Host
 	{
-		/// <summary>Touches the screen where Camera.main sees the object's collider centre (or its position).</summary>
+		/// <summary>
+		/// Touches the screen where Camera.main sees the object's collider centre (or its position); as on
+		/// a device, the touch also presses the mouse there and releases it the next frame.
+		/// </summary>
 		public static void Tap(GameObject go)
 		{
 			var c = go.GetComponentInChildren<Collider>();
-			Vector3 p = Camera.main.WorldToScreenPoint(c ? c.bounds.center : go.transform.position);
-			Touch(new Vector2(p.x, p.y));
+			Vector2 p = Camera.main.WorldToScreenPoint(c ? c.bounds.center : go.transform.position);
+			Touch(p);
+			SetMouse(p, true);
+			SetMouse(p, false);
 		}
 	}
 }
