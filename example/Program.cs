@@ -14,11 +14,11 @@ namespace Example
 {
 	/// <summary>
 	/// Starts the game on its main menu and plays it from commands read line by line, typed or piped
-	/// in as a script: click, tap, key, wait, show, quit. Lines starting with # are comments.
+	/// in as a script: click, tap, swipe, key, wait, show, quit. Lines starting with # are comments.
 	/// </summary>
 	static class Program
 	{
-		const string Help = "commands: click <object name or path>, tap <object name or path>, key <KeyCode>, wait <seconds>, show, quit";
+		const string Help = "commands: click <object name or path>, tap <object name or path>, swipe <left|right>, key <KeyCode>, wait <seconds>, show, quit";
 
 		static void Main()
 		{
@@ -53,6 +53,7 @@ namespace Example
 					{
 						case "click": Host.Click(Find(arg)); Host.Step(); break;
 						case "tap": Host.Tap(Find(arg)); Host.Step(); break;
+						case "swipe": Swipe(arg); break;
 						case "key": Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Host.Step(); break;
 						case "wait": Host.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
 						case "show": Show(); break;
@@ -92,6 +93,22 @@ namespace Example
 			if (!best)
 				throw new ArgumentException("no active object " + name);
 			return best;
+		}
+
+		/// <summary>
+		/// A finger dragged from the screen's middle to the left or right: a press, a move and a release, a
+		/// frame each. 200 pixels, as a release near the press counts as a click.
+		/// </summary>
+		static void Swipe(string side)
+		{
+			int dx = side == "left" ? -200 : side == "right" ? 200 : throw new ArgumentException("swipe left or swipe right");
+			var from = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+			var to = from + new Vector3(dx, 0, 0);
+			Host.SetMouse(from, true);
+			Host.SetMouse(to, true);
+			Host.SetMouse(to, false);
+			for (int i = 0; i < 3; i++)
+				Host.Step();
 		}
 
 		static string Path(Transform t)
