@@ -24,7 +24,12 @@ public class EditorToolsTests
 	[Fact]
 	public void HousesCombinePerMaterial()
 	{
-		Launch("Level_1_Easy");
+		Launch("RateMeScene");
+		SceneManager.LoadScene("Level_1_Easy");
+		Host.Step();
+		Find("Houses/Shed").AddComponent<BoxCollider>();
+		Host.Step();
+		Assert.NotNull(Find("Houses/Shed").GetComponent<BoxCollider>());
 		var combined = Find("Houses").GetComponentsInChildren<MeshFilter>();
 		Assert.All(combined, f => Assert.Equal("Combined mesh", f.name));
 		Assert.Equal(new[] { "Brick", "Wood" }, combined.Select(f => f.GetComponent<MeshRenderer>().sharedMaterial.name).OrderBy(n => n));

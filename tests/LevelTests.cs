@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,6 +22,8 @@ public class LevelTests
 		var train = Game.list_Trains.First(t => !t.isCarFree);
 		Assert.All(train.list_TrainVagonPos, pos => Assert.True(pos.currentVagon && pos.currentVagon.transform.parent == pos.transform));
 		Assert.Equal(new[] { -9f, -17, -25 }, train.list_TrainVagonPos.Select(pos => pos.transform.localPosition.z));
+		Assert.True(Play(60, () => train.isCarFree));
+		Assert.Equal(new Vector3(-900, 0, -900), train.transform.position);
 
 		Assert.True(Play(60, () => Text("CarsCounter") == "5/10"));
 		Assert.True(Play(60, () => Game.currentGameState != GameController.GameState.gameGoing));
@@ -172,6 +176,25 @@ public class LevelTests
 		Assert.Empty(crossing.list_CarsOnIntersection);
 		Assert.DoesNotContain(Game.list_Cars, c => c.isCarOnIntersection);
 		Assert.True(street.transform.position.x > 8);
+	}
+
+	[Fact]
+	public void LevelParamsReadDotsOnACommaLocale()
+	{
+		var dir = Path.Combine(Path.GetTempPath(), "obtavel-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "Levels"));
+		File.WriteAllText(Path.Combine(dir, "Levels", "Level_Test.xml"), "\uFEFF<Params><param key=\"minCarDelay\" value=\"2.5\" /></Params>");
+		Launch("RateMeScene", () => Environment.SetEnvironmentVariable("OBTAVEL_RESOURCES", dir));
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
+			LevelParams.currentLevelName = "Level_Test";
+			Assert.Equal(2.5f, LevelParams.LoadParams()["minCarDelay"]);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("OBTAVEL_RESOURCES", null);
+		}
 	}
 
 	static CarEngine Car(int pooled, string way, Vector3 at)

@@ -23,6 +23,7 @@ public class SoundTests
 	{
 		Launch("Level_1_Easy", () => PlayerPrefs.SetInt("AudioMuteFX", 1));
 		Assert.DoesNotContain("n-22", Lines());
+		Assert.False(SoundEffectsController.instance.isTalkingNow);
 		var train = GameController.instance.list_Trains.First(t => !t.isCarFree);
 		Assert.False(train.GetComponent<AudioSource>().isPlaying);
 	}

@@ -34,16 +34,14 @@ public class Intersection:MonoBehaviour
 	
 	#region МЕТОДЫ
 
-	void Awake()
+	void OnEnable()
 	{
-		// Every instance registers here so ResetAllIntersecrions can reach all crossings at once.
+		// Every enabled crossing registers here so ResetAllIntersecrions can reach them all.
 		list_AllIntersections.Add (this);
 	}
 	void OnDisable()
 	{
-		// Disabling any one crossing empties the shared list for all of them, so a reset after
-		// that reaches no crossing until each runs Awake again.
-		list_AllIntersections.Clear ();
+		list_AllIntersections.Remove (this);
 	}
 
 	///<summary> Отработка попадания колёс на перекрёсток </summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 
 public class LevelParams : MonoBehaviour
 {
@@ -46,8 +47,9 @@ public class LevelParams : MonoBehaviour
 		for (int i = 0; i < nodes.Count; i++)
 		{
 			float temp_fl;
-			// A value that fails to parse is stored as 0 rather than skipped.
-			float.TryParse(nodes[i].Attributes["value"].Value, out temp_fl);
+			// Values are written with a dot whatever the device's locale; one that fails to parse is
+			// stored as 0 rather than skipped.
+			float.TryParse(nodes[i].Attributes["value"].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out temp_fl);
 			
 			// Add throws on a repeated key, so each key may appear once per level file.
 			dict_levelParams.Add(nodes[i].Attributes["key"].Value, temp_fl);

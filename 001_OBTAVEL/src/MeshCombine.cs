@@ -50,9 +50,8 @@ public class MeshCombine : MonoBehaviour {
 			Destroy(currRenderer);
 		}
 		foreach (var meshFilter in oldFilters) {
-			// Destroys the whole child GameObject, including any other components or children it
-			// carries.
-			Destroy(meshFilter.gameObject);
+			// Only the mesh goes; the object keeps its other components and children.
+			Destroy(meshFilter);
 		}
 		foreach (var pair in materialToMesh.Keys) {
 			var go = new GameObject("Combined mesh");

@@ -40,6 +40,8 @@ public class PanelPause : MonoBehaviour, IExternalLinkView
 				Panel_GameObj = item.gameObject;
 				Panel_GameObj.SetActive(false);
 			}
+			else if (item.name == "PanelInfinity")
+				PanelInfinity = item.gameObject;
 			else if (item.name == "TextBestScore")
 				TextBestScore = item.GetComponent<Text>();
 			else if (item.name == "TextScore")
@@ -100,8 +102,6 @@ public class PanelPause : MonoBehaviour, IExternalLinkView
 
 	public void ShowScore(int currentScore, int bestScore)
 	{
-		// PanelInfinity is never assigned in Awake, so this call needs it set some other way
-		// first.
 		PanelInfinity.gameObject.SetActive(true);
         TextBestScore.text = "Best score: " + bestScore;
         TextScore.text = "Score: " + currentScore;

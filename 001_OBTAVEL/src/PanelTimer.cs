@@ -66,10 +66,13 @@ public class PanelTimer : MonoBehaviour
 
 	public void SetStars(int _starsCount)
 	{
-		// With 3 the sprites are left as they are; values outside 1 to 3 only log a message.
+		// Values outside 1 to 3 only log a message.
 		switch (_starsCount)
 		{
 			case 3:
+				star1.sprite = spriteStarUnlocked;
+				star2.sprite = spriteStarUnlocked;
+				star3.sprite = spriteStarUnlocked;
 				break;
 
 			case 2:

@@ -57,7 +57,7 @@ public class StarsPurchaseController : PurchaseController
 
     private void Update()
     {
-        if(Input.GetKeyDown(KeyCode.U))
+        if(Application.isEditor && Input.GetKeyDown(KeyCode.U))
         {
             TextAmountAnimation(_txtStars, 0, 1000);
         }

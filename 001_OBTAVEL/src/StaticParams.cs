@@ -30,9 +30,7 @@ public static class StaticParams
         Image[] sprites = _go.GetComponentsInChildren<Image> (true);
         Text[] texts = _go.GetComponentsInChildren<Text> (true);
         
-        // The early exit checks Images only, so an object that has Text but no Image is left
-        // unchanged.
-        if (sprites.Length == 0)
+        if (sprites.Length == 0 && texts.Length == 0)
         {
             Debug.Log ("!!!!!!!!!!!!!!!! No Colors To Lerp");
             return;
@@ -52,7 +50,7 @@ public static class StaticParams
         Image[] sprites = _go.GetComponentsInChildren<Image> (true);
         Text[] texts = _go.GetComponentsInChildren<Text> (true);
         
-        if (sprites.Length == 0)
+        if (sprites.Length == 0 && texts.Length == 0)
         {
             Debug.Log ("!!!!!!!!!!!!!!!! No Colors To Lerp");
             return;
@@ -77,7 +75,7 @@ public static class StaticParams
         Image[] sprites = _go.GetComponentsInChildren<Image> (true);
         Text[] texts = _go.GetComponentsInChildren<Text> (true);
         
-        if (sprites.Length == 0)
+        if (sprites.Length == 0 && texts.Length == 0)
         {
             Debug.Log ("!!!!!!!!!!!!!!!! No Colors To Lerp");
             return;

@@ -57,10 +57,8 @@ public class Swipe : MonoBehaviour {
                 }
                 else if (f <= -45)
                 {
-                    // This branch leaves activeInput set, so Down fires again every frame the
-                    // pointer stays in this region.
                     Down();
-
+                    activeInput = false;
                 }
             }
             else if (Input.mousePosition.x - currentPos.x < -20)
@@ -74,7 +72,7 @@ public class Swipe : MonoBehaviour {
                 else if (f >= 45)
                 {
                     Down();
-
+                    activeInput = false;
                 }
                 else if (f <= -45)
                 {
@@ -84,7 +82,7 @@ public class Swipe : MonoBehaviour {
             }
             else if (Input.mousePosition.y - currentPos.y > 20)
             {
-                if (Input.mousePosition.x - currentPos.x > 0)
+                if (Input.mousePosition.x - currentPos.x >= 0)
                 {
                     if (f > 45 && f <= 90)
                     {
@@ -114,9 +112,9 @@ public class Swipe : MonoBehaviour {
             }
             else if (Input.mousePosition.y - currentPos.y < -20)
             {
-                if (Input.mousePosition.x - currentPos.x > 0)
+                if (Input.mousePosition.x - currentPos.x >= 0)
                 {
-                    if (f > -89 && f < -45)
+                    if (f >= -90 && f < -45)
                     {
                         Down();
                         activeInput = false;

@@ -44,19 +44,19 @@ public class Talker : MonoBehaviour
     }
 
     /// <summary>
-    /// When idle, the line plays at once and is still added to the queue, so it becomes entry 0 and
-    /// is removed when its track ends.
+    /// The line is added to the queue; when idle it becomes entry 0 and plays at once, and it is
+    /// removed when its track ends.
     /// </summary>
     public void TalkQueue(string _name)
     {
         TalkParams _tp = new TalkParams();
         _tp.targetName = _name;
+        list_TalkQueue.Add(_tp);
         if (!isTalkingNow)
         {
+            isTalkingNow = true;
             DoTalk(_tp);   
         }
-        list_TalkQueue.Add(_tp);
-        isTalkingNow = true;
     }
     /// <summary>
     /// Picks a random line. It avoids the previous pick whenever there are at least two to choose
@@ -84,12 +84,12 @@ public class Talker : MonoBehaviour
 
         TalkParams _tp = new TalkParams();
         _tp.targetName = lastRandomPhrase;
+        list_TalkQueue.Add(_tp);
         if (!isTalkingNow)
         {
+            isTalkingNow = true;
             DoTalk(_tp);   
         }
-        list_TalkQueue.Add(_tp);
-        isTalkingNow = true;
     }
 
     private string lastRandomPhrase;
@@ -99,8 +99,6 @@ public class Talker : MonoBehaviour
         _tp.targetName = _tp.targetName.Replace(" ", string.Empty);
         AudioClip _clip = SoundEffectsController.SelectSingle(_tp.targetName);
 
-        // When sound is off or the clip is missing, _tp.track stays null and no destroy callback
-        // is registered for this entry.
         if (StaticParams.isSound && _clip)
         {
             SoundTrack _t = SoundTrack.PlaySound(_clip, 1f, 1f, 0f, 0f);
@@ -112,6 +110,12 @@ public class Talker : MonoBehaviour
         if (OnTalkStarted != null)
         {
             OnTalkStarted();
+        }
+
+        // With sound off or the clip missing nothing plays, so the line ends at once.
+        if (_tp.track == null)
+        {
+            soundDestroyEvent(null, true, 0f, null);
         }
     }
 

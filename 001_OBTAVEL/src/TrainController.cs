@@ -107,7 +107,7 @@ public class TrainController : MonoBehaviour
                     currentWayPath = null;
 
                     UnCraftTrain();
-
+                    return;
 
                 }
                 else
@@ -132,6 +132,7 @@ public class TrainController : MonoBehaviour
     internal void PlaceTrain(TrainWay _way, float _speed)
     {
         speed = _speed;
+        currectNode = 0;
         _way.ShuffleDirection();
 
         transform.position = new Vector3(_way.currentRailsMainParams.list_WayPoints[0].transform.position.x,0, _way.currentRailsMainParams.list_WayPoints[0].transform.position.z);

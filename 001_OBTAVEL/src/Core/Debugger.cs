@@ -110,7 +110,7 @@ namespace Core
         {
             float val = GameController.instance.maxTrainSpeed;
             // When the maximum would drop to the minimum, both shift down together, but only while
-            // the maximum stays above zero.
+            // the minimum stays above zero.
             if (val - decrementVal > GameController.instance.minTrainSpeed)
             {
                 val -= decrementVal;
@@ -118,7 +118,7 @@ namespace Core
             }
             else
             {
-                if (val - decrementVal > 0)
+                if (GameController.instance.minTrainSpeed - decrementVal > 0)
                 {
                     GameController.instance.minTrainSpeed-= decrementVal;
                     GameController.instance.maxTrainSpeed -= decrementVal;
