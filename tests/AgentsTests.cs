@@ -22,6 +22,12 @@ public class AgentsTests
 		Assert.Empty(ran);
 		Host.Step();
 		Assert.Equal(new[] { "first", "main" }, ran);
+		int count = 0;
+		Action again = null;
+		again = () => { if (++count < 3) NextFrameCall.Add(again); };
+		NextFrameCall.Add(again);
+		Host.Step();
+		Assert.Equal(1, count);
 	}
 
 	[Fact]

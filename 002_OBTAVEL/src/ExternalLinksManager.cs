@@ -44,12 +44,13 @@ namespace OBTAVEL {
 			int show_link = -1;
 			if (links_list.Count > 0) {
 				if (!fullscreen_banner_shown) show_link = IndexOfActive();
-				ShowLink(show_link);
+				// A nested choice has already reported the visibility.
+				if (!ShowLink(show_link)) return;
 			}
 			OnExternalLinksVisible?.Invoke(show_link >= 0 || fullscreen_banner_shown);
 		}
 
-		private static void ShowLink(int link) {
+		private static bool ShowLink(int link) {
 			// Runs backwards so RemoveAt does not shift the indices still to visit.
 			for (int i = links_list.Count - 1; i >= 0; i--) {
 				try {
@@ -62,10 +63,11 @@ namespace OBTAVEL {
 					// the remaining links.
 					if (link == i) {
 						UpdateLinks();
-						break;
+						return false;
 					}
 				}
 			}
+			return true;
 		}
 
 		/// <summary>

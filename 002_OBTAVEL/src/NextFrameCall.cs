@@ -10,9 +10,9 @@ namespace OBTAVEL {
 
 		void Update() {
 			// The lock lets other threads enqueue safely; actions run on Unity's main thread in
-			// Update.
+			// Update. Only the actions queued before the drain run; ones added meanwhile wait a frame.
 			lock (_executionQueue) {
-				while (_executionQueue.Count > 0) {
+				for (int count = _executionQueue.Count; count > 0; count--) {
 					// A failing action is logged and the rest of the queue still runs.
 					try { _executionQueue.Dequeue().Invoke(); } catch (Exception e) { Utils.LogException(e, "NextFramecall"); }
 				}

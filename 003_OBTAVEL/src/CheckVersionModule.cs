@@ -136,7 +136,7 @@ namespace OBTAVEL
                         // throws here.
                         string versuinLine = pageHTML.Substring(div_index + div.Length, 100);
                         div_index = versuinLine.IndexOf('>');
-                        while (div_index >= 0)
+                        while (div_index >= 0 && div_index < versuinLine.Length - 1)
                         {
                             yield return null;
                             // Skips tags until the text after a closing bracket starts with a
@@ -148,6 +148,7 @@ namespace OBTAVEL
                             else
                             {
                                 int div_end = versuinLine.IndexOf('<', div_index + 1);
+                                if (div_end < 0) div_end = versuinLine.Length;
                                 string version_string = versuinLine.Substring(div_index + 1, div_end - div_index - 1);
                                 CompareVersion(version_string);
                                 break;
