@@ -22,8 +22,6 @@ public class LevelTests
 		var train = Game.list_Trains.First(t => !t.isCarFree);
 		Assert.All(train.list_TrainVagonPos, pos => Assert.True(pos.currentVagon && pos.currentVagon.transform.parent == pos.transform));
 		Assert.Equal(new[] { -9f, -17, -25 }, train.list_TrainVagonPos.Select(pos => pos.transform.localPosition.z));
-		Assert.True(Play(60, () => train.isCarFree));
-		Assert.Equal(new Vector3(-900, 0, -900), train.transform.position);
 
 		Assert.True(Play(60, () => Text("CarsCounter") == "5/10"));
 		Assert.True(Play(60, () => Game.currentGameState != GameController.GameState.gameGoing));

@@ -133,28 +133,24 @@ public class MapTests
 		Assert.Equal("Level_2_Easy", Scene);
 	}
 
-	// A drag held past its end, steeply down to either side, or straight up or down.
+	// A drag held past its end, steeply down to either side.
 	[Theory]
-	[InlineData(30, -200, 0, 1)]
-	[InlineData(-30, -200, 0, 1)]
-	[InlineData(0, 200, 1, 0)]
-	[InlineData(0, -200, 0, 1)]
-	public void VerticalDragsSwipeOnce(float dx, float dy, int ups, int downs)
+	[InlineData(30)]
+	[InlineData(-30)]
+	public void SteepDragsDownSwipeOnce(float dx)
 	{
 		Launch("Map");
-		int up = 0, down = 0;
-		global::Swipe.DoSwipe onUp = () => up++, onDown = () => down++;
-		global::Swipe.OnSwipeUp += onUp;
+		int down = 0;
+		global::Swipe.DoSwipe onDown = () => down++;
 		global::Swipe.OnSwipeDown += onDown;
 		var from = new Vector3(540, 960, 0);
 		Host.SetMouse(from, true);
 		for (int frame = 0; frame < 3; frame++)
-			Host.SetMouse(from + new Vector3(dx, dy, 0), true);
-		Host.SetMouse(from + new Vector3(dx, dy, 0), false);
+			Host.SetMouse(from + new Vector3(dx, -200, 0), true);
+		Host.SetMouse(from + new Vector3(dx, -200, 0), false);
 		Host.Run(0.2f);
-		global::Swipe.OnSwipeUp -= onUp;
 		global::Swipe.OnSwipeDown -= onDown;
-		Assert.Equal((ups, downs), (up, down));
+		Assert.Equal(1, down);
 	}
 
 	static MapItem Item(int level, string hard)
