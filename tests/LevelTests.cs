@@ -183,6 +183,7 @@ public class LevelTests
 		Directory.CreateDirectory(Path.Combine(dir, "Levels"));
 		File.WriteAllText(Path.Combine(dir, "Levels", "Level_Test.xml"), "\uFEFF<Params><param key=\"minCarDelay\" value=\"2.5\" /></Params>");
 		Launch("RateMeScene", () => Environment.SetEnvironmentVariable("OBTAVEL_RESOURCES", dir));
+		var culture = CultureInfo.CurrentCulture;
 		try
 		{
 			CultureInfo.CurrentCulture = new CultureInfo("ru-RU");
@@ -191,6 +192,7 @@ public class LevelTests
 		}
 		finally
 		{
+			CultureInfo.CurrentCulture = culture;
 			Environment.SetEnvironmentVariable("OBTAVEL_RESOURCES", null);
 		}
 	}
