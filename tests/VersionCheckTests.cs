@@ -30,7 +30,7 @@ public class VersionCheckTests
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 			listener.Start();
 			Environment.SetEnvironmentVariable("OBTAVEL_WWW_HOST", "http://127.0.0.1:" + port);
-			var page = Encoding.UTF8.GetBytes("<html><div>Current Version</div><span><div><span>" + version + "</span></div></span>" + new string(' ', 100) + "</html>");
+			var page = Encoding.UTF8.GetBytes("<html><div>Current Version</div><span><div><span>" + version + "</span></div></span></html>");
 			Task.Run(async () =>
 			{
 				while (listener.IsListening)

@@ -132,9 +132,8 @@ namespace OBTAVEL
                     // Index 0 is also treated as not found.
                     if (div_index > 0)
                     {
-                        // Takes a fixed 100 characters after the marker; a page ending sooner
-                        // throws here.
-                        string versuinLine = pageHTML.Substring(div_index + div.Length, 100);
+                        // Takes up to 100 characters after the marker.
+                        string versuinLine = pageHTML.Substring(div_index + div.Length, Math.Min(100, pageHTML.Length - div_index - div.Length));
                         div_index = versuinLine.IndexOf('>');
                         while (div_index >= 0 && div_index < versuinLine.Length - 1)
                         {
