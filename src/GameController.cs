@@ -244,15 +244,15 @@ public class GameController : MonoBehaviour {
 		}
 	}
 
-	IEnumerator FinalMusic(string _cudioName)
+	IEnumerator FinalMusic(string _audioName)
 	{		
 		AudioController.GetGroup (OBTAVEL.StreamGroup.MUSIC).Mute (true);
 
 		yield return new WaitForSeconds (0.2f);
 
-		SoundEffectsController.instance.Play (_cudioName, AudioController.GetGroup (OBTAVEL.StreamGroup.MUSIC).Volume);
+		SoundEffectsController.instance.Play (_audioName, AudioController.GetGroup (OBTAVEL.StreamGroup.MUSIC).Volume);
 
-		yield return new WaitWhile (() => SoundEffectsController.instance.IsPlayingSoundNow (_cudioName)  );
+		yield return new WaitWhile (() => SoundEffectsController.instance.IsPlayingSoundNow (_audioName)  );
 
 		// Music comes back only if effects are not muted, so a muted player stays silent.
 		if (AudioController.GetGroup (OBTAVEL.StreamGroup.FX).IsMuted () == false) {
@@ -431,13 +431,11 @@ public class GameController : MonoBehaviour {
             // Загружаем машины
             List<GameObject> list_C = new List<GameObject>(Resources.LoadAll<GameObject>("CarsPrefabs"));
 
-            foreach (GameObject _c in list_C)
+            foreach (GameObject prefab in list_C)
             {
-                GameObject prefab = _c;
-
                 // Pooled vehicles are spawned far off-screen, and PlaceCar or PlaceTrain later
                 // brings them in. Each pooled car gets "_" added to its name.
-                GameObject ins = Instantiate(prefab, new Vector3(-30000, 0, -30000), Quaternion.identity) as GameObject;
+                GameObject ins = Instantiate(prefab, new Vector3(-30000, 0, -30000), Quaternion.identity);
                 ins.name = prefab.name + "_";
                 list_Cars.Add(ins.GetComponent<CarEngine>());
             }
@@ -468,7 +466,7 @@ public class GameController : MonoBehaviour {
 					{
 						isOtherVagonInstantiated = true;
 
-						GameObject _t = Instantiate(item, new Vector3(-30000, 0, -30000), Quaternion.identity) as GameObject;
+						GameObject _t = Instantiate(item, new Vector3(-30000, 0, -30000), Quaternion.identity);
 						_t.name = item.name;
 						list_Trains.Add(_t.GetComponent<TrainController>());
 
@@ -490,7 +488,7 @@ public class GameController : MonoBehaviour {
 				{
 					if (item.GetComponent<ShopItemParams>().IsItemUnlocked() || item.GetComponent<ShopItemParams>().isUnlockedByDefault)
 					{						
-						GameObject _t = Instantiate(item, new Vector3(-30000, 0, -30000), Quaternion.identity) as GameObject;
+						GameObject _t = Instantiate(item, new Vector3(-30000, 0, -30000), Quaternion.identity);
 						_t.name = item.name;
 						list_Trains.Add(_t.GetComponent<TrainController>());
 						break;
@@ -522,7 +520,7 @@ public class GameController : MonoBehaviour {
 					{
 						if (v.GetComponent<Vagon>().currentVagonType == type)
 						{
-							GameObject ins = Instantiate(v) as GameObject;
+							GameObject ins = Instantiate(v);
 							ins.name = v.name;
 							ins.transform.position = new Vector3(-10000, 0, -10000);
 							ins.transform.parent = freeVagons.transform;
