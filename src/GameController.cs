@@ -820,8 +820,8 @@ public class GameController : MonoBehaviour {
 	/// </summary>
 	IEnumerator SlowMotion()
 	{
-		Vector3 defPos = transform.position;
-		float targ = defPos.z - 10;
+		Vector3 startPos = transform.position;
+		float targ = startPos.z - 10;
 
 		float t = 1f;
 		while (t > 0.2f)
@@ -842,7 +842,7 @@ public class GameController : MonoBehaviour {
 		{
 			// This returns the controller to where it stood when the effect started. Restart also
 			// snaps it back to defPos from Awake.
-			transform.position = Vector3.MoveTowards(transform.position, defPos, Time.deltaTime * 7f);
+			transform.position = Vector3.MoveTowards(transform.position, startPos, Time.deltaTime * 7f);
 
 
 			t = Mathf.MoveTowards(t, 1f, Time.deltaTime);
@@ -858,9 +858,6 @@ public class GameController : MonoBehaviour {
 
 	IEnumerator SlowMotionSecond()
 	{
-		Vector3 defPos = transform.position;
-		float targ = defPos.z - 10;
-
 		float t = 1f;
 		while (t > 0.2f)
 		{			
