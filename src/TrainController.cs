@@ -69,8 +69,8 @@ public class TrainController : MonoBehaviour
     {
         if (StaticParams.isSound)
         {
-            string[] _trainDasLights = {"train1","train2", "train3", "train4"};
-            GetComponent<AudioSource>().clip = SoundEffectsController.SelectSingle(_trainDasLights[Random.Range(0,_trainDasLights.Length)]);
+            string[] _trainSounds = {"train1","train2", "train3", "train4"};
+            GetComponent<AudioSource>().clip = SoundEffectsController.SelectSingle(_trainSounds[Random.Range(0,_trainSounds.Length)]);
             GetComponent<AudioSource>().Play();
         }
     }
