@@ -97,12 +97,12 @@ public class Intersection:MonoBehaviour
 		{
 			if(other.transform.root.GetComponent<CarEngine>())
 			{
-				CarEngine BrakingCar = other.transform.root.GetComponent<CarEngine>();
-				if(list_CarsOnIntersection.Contains(BrakingCar))
+				CarEngine leavingCar = other.transform.root.GetComponent<CarEngine>();
+				if(list_CarsOnIntersection.Contains(leavingCar))
 				{
-					list_CarsOnIntersection.Remove(BrakingCar);
+					list_CarsOnIntersection.Remove(leavingCar);
 				}
-				BrakingCar.isCarOnIntersection = false;
+				leavingCar.isCarOnIntersection = false;
 			}
 			// Runs even when the leaving collider is not a car, so any exit re-releases the head
 			// of the list.
@@ -139,7 +139,7 @@ public class Intersection:MonoBehaviour
 	{
 		// True when the car drives on one of a rule's list_OtherWays and some car on the crossing
 		// is on that rule's mainWay.
-		bool _bool = false;
+		bool _isUnderRule = false;
         //для всех правил из листа правил перекрёстка
         foreach (IntersectionRule rule in list_Rules)
 		{
@@ -150,12 +150,12 @@ public class Intersection:MonoBehaviour
 				{
                     if (rule.mainWay == item.currentWayPath)
 					{
-						_bool = true;
+						_isUnderRule = true;
 					}
 				}
 			}
 		}
-		return _bool;
+		return _isUnderRule;
 	}
 	
 	///<summary> На случай накапливания большого количества машин... полностью сбрасываем все перекрёстки</summary>
