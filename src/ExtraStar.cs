@@ -33,8 +33,7 @@ public class ExtraStar : MonoBehaviour {
     public void TakeStar()
     {
         GameObject effect = Instantiate(srcEffect,
-                                    transform.position, Quaternion.identity)
-                                    as GameObject;
+                                    transform.position, Quaternion.identity);
         // Pickup effect cleans itself up after 5 seconds.
         Destroy(effect, 5);
         gameObject.SetActive(false);
