@@ -40,12 +40,12 @@ public class MeshCombine : MonoBehaviour {
 			if (currRenderer.sharedMaterials.Length > 1) {
 				continue;
 			}
-			var lol = new CombineInstance();
-			lol.mesh = meshFilter.sharedMesh;
+			var combineInstance = new CombineInstance();
+			combineInstance.mesh = meshFilter.sharedMesh;
 			// Converts each child into this object's local space so combined children under
 			// identity transforms line up.
-			lol.transform = myTransform * meshFilter.transform.localToWorldMatrix;
-			materialToMesh[currRenderer.sharedMaterial].Add(lol);
+			combineInstance.transform = myTransform * meshFilter.transform.localToWorldMatrix;
+			materialToMesh[currRenderer.sharedMaterial].Add(combineInstance);
 			oldFilters.Add(meshFilter);
 			Destroy(currRenderer);
 		}
@@ -53,7 +53,7 @@ public class MeshCombine : MonoBehaviour {
 			// Only the mesh goes; the object keeps its other components and children.
 			Destroy(meshFilter);
 		}
-		foreach (var pair in materialToMesh.Keys) {
+		foreach (var material in materialToMesh.Keys) {
 			var go = new GameObject("Combined mesh");
 			go.transform.parent = transform;
 			go.transform.localScale = Vector3.one;
@@ -62,9 +62,9 @@ public class MeshCombine : MonoBehaviour {
 			var filter = go.AddComponent<MeshFilter>();
 			// The second argument merges submeshes into one; the third applies the matrices set
 			// above.
-			filter.mesh.CombineMeshes(materialToMesh[pair].ToArray(), true, true);
+			filter.mesh.CombineMeshes(materialToMesh[material].ToArray(), true, true);
 			var renderer = go.AddComponent<MeshRenderer>();
-			renderer.material = pair;
+			renderer.material = material;
 		}
 	}
 }
