@@ -23,11 +23,11 @@ public class mergeMeshes : MonoBehaviour
             combine[i].transform = meshFilters[i].transform.localToWorldMatrix;
         }
 
-        var combinedGom = gameObject.AddComponent<MeshFilter>();
-        combinedGom.mesh = new Mesh();
-        combinedGom.mesh.CombineMeshes(combine);
+        var combinedFilter = gameObject.AddComponent<MeshFilter>();
+        combinedFilter.mesh = new Mesh();
+        combinedFilter.mesh.CombineMeshes(combine);
 
-        var combinedSnapping = combinedGom.mesh;
+        var combinedSnapping = combinedFilter.mesh;
         var combinedMeshVertices = combinedSnapping.vertices;
 
         // Rounding to one decimal welds near-coincident vertices; for example 1.234 becomes 1.2.
@@ -53,7 +53,7 @@ public class mergeMeshes : MonoBehaviour
 
         combinedSnapping.vertices = combinedMeshVertices;
         // Normals are rebuilt because snapping moved vertices.
-        combinedGom.mesh.RecalculateNormals();
+        combinedFilter.mesh.RecalculateNormals();
 
 
         MeshCollider mc = gameObject.AddComponent<MeshCollider>();
