@@ -28,8 +28,8 @@ public class ParticleCollision : MonoBehaviour
             _collisionPositions.Add(hitPosition);
 
             // Decals are parented to this object, so they are destroyed together with it.
-            var temp = Instantiate(BloodDecal, transform);
-            temp.transform.position = hitPosition;
+            var decal = Instantiate(BloodDecal, transform);
+            decal.transform.position = hitPosition;
         }
     }
 }
