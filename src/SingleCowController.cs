@@ -49,18 +49,18 @@ public class SingleCowController : MonoBehaviour {
         _bloodDecal.SetActive(false);
     }
 
-    private IEnumerator Move(List<Vector3> position)
+    private IEnumerator Move(List<Vector3> positions)
     {
-        int count;
+        int index;
 
         while (true)
         {
             // Starts at index 1 because the cow is assumed to stand on the first point; the return
             // leg walks from the second last back to index 0.
-            for (count = 1; count < position.Count; count++)
+            for (index = 1; index < positions.Count; index++)
             {
                 _animator.SetBool("isWalking", true);
-                _moveCow = transform.DOMove(position[count], Random.Range(2f, 3f)).SetEase(Ease.Linear);
+                _moveCow = transform.DOMove(positions[index], Random.Range(2f, 3f)).SetEase(Ease.Linear);
                 yield return _moveCow.WaitForCompletion();
 
                 _animator.SetBool("isWalking", false);
@@ -70,10 +70,10 @@ public class SingleCowController : MonoBehaviour {
             // Turns the cow round at each end so it faces the way back.
             transform.localEulerAngles += new Vector3(0, 180, 0);
 
-            for (count = position.Count - 2; count >= 0; count--)
+            for (index = positions.Count - 2; index >= 0; index--)
             {
                 _animator.SetBool("isWalking", true);
-                _moveCow = transform.DOMove(position[count], Random.Range(2f, 3f)).SetEase(Ease.Linear);
+                _moveCow = transform.DOMove(positions[index], Random.Range(2f, 3f)).SetEase(Ease.Linear);
                 yield return _moveCow.WaitForCompletion();
 
                 _animator.SetBool("isWalking", false);
