@@ -14,7 +14,7 @@ public class Swipe : MonoBehaviour {
     public static event DoSwipe OnSwipeRight;
     public static event DoSwipe OnSwipeClick;
 
-    private Vector2 currentPos;
+    private Vector2 startPos;
     private bool activeInput;
 
     void Start ()
@@ -34,75 +34,75 @@ public class Swipe : MonoBehaviour {
         // A press stores the start point in screen pixels and arms the press for one swipe.
         if (Input.GetMouseButtonDown(0))
         {
-            currentPos = Input.mousePosition;
+            startPos = Input.mousePosition;
             activeInput = true;
         }
         // A swipe is recognised once the pointer moves more than 20 pixels. The x offset is
         // checked before the y offset, and the direction inside each branch comes from GetAngle.
         if (Input.GetMouseButton(0) && activeInput)
         {
-            float f = GetAngle(currentPos, Input.mousePosition);
+            float angle = GetAngle(startPos, Input.mousePosition);
 
-            if (Input.mousePosition.x - currentPos.x > 20)
+            if (Input.mousePosition.x - startPos.x > 20)
             {
-                if (f < 45 && f > -45)
+                if (angle < 45 && angle > -45)
                 {
                     Right();
                     activeInput = false;
                 }
-                else if (f >= 45)
+                else if (angle >= 45)
                 {
                     Up();
                     activeInput = false;
                 }
-                else if (f <= -45)
+                else if (angle <= -45)
                 {
                     Down();
                     activeInput = false;
                 }
             }
-            else if (Input.mousePosition.x - currentPos.x < -20)
+            else if (Input.mousePosition.x - startPos.x < -20)
             {
-                if (f < 45 && f > -45)
+                if (angle < 45 && angle > -45)
                 {
                     Left();
                     activeInput = false;
 
                 }
-                else if (f >= 45)
+                else if (angle >= 45)
                 {
                     Down();
                     activeInput = false;
                 }
-                else if (f <= -45)
+                else if (angle <= -45)
                 {
                     Up();
                     activeInput = false;
                 }
             }
-            else if (Input.mousePosition.y - currentPos.y > 20)
+            else if (Input.mousePosition.y - startPos.y > 20)
             {
-                if (Input.mousePosition.x - currentPos.x >= 0)
+                if (Input.mousePosition.x - startPos.x >= 0)
                 {
-                    if (f > 45 && f <= 90)
+                    if (angle > 45 && angle <= 90)
                     {
                         Up();
                         activeInput = false;
                     }
-                    else if (f <= 45 && f >= -45)
+                    else if (angle <= 45 && angle >= -45)
                     {
                         Right();
                         activeInput = false;
                     }
                 }
-                else if (Input.mousePosition.x - currentPos.x < 0)
+                else if (Input.mousePosition.x - startPos.x < 0)
                 {
-                    if (f < -45 && f >= -89)
+                    if (angle < -45 && angle >= -89)
                     {
                         Up();
                         activeInput = false;
                     }
-                    else if (f >= -45)
+                    else if (angle >= -45)
                     {
                         Left();
                         activeInput = false;
@@ -110,29 +110,29 @@ public class Swipe : MonoBehaviour {
                 }
 
             }
-            else if (Input.mousePosition.y - currentPos.y < -20)
+            else if (Input.mousePosition.y - startPos.y < -20)
             {
-                if (Input.mousePosition.x - currentPos.x >= 0)
+                if (Input.mousePosition.x - startPos.x >= 0)
                 {
-                    if (f >= -90 && f < -45)
+                    if (angle >= -90 && angle < -45)
                     {
                         Down();
                         activeInput = false;
                     }
-                    else if (f >= -45)
+                    else if (angle >= -45)
                     {
                         Right();
                         activeInput = false;
                     }
                 }
-                else if (Input.mousePosition.x - currentPos.x < 0)
+                else if (Input.mousePosition.x - startPos.x < 0)
                 {
-                    if (f > 45 && f < 89)
+                    if (angle > 45 && angle < 89)
                     {
                         Down();
                         activeInput = false;
                     }
-                    else if (f <= 45)
+                    else if (angle <= 45)
                     {
                         Left();
                         activeInput = false;
@@ -144,9 +144,9 @@ public class Swipe : MonoBehaviour {
         if (Input.GetMouseButtonUp(0))
         {
             activeInput = false;
-            Vector2 _currentPos = Camera.main.ScreenToWorldPoint(currentPos);
+            Vector2 _startPos = Camera.main.ScreenToWorldPoint(startPos);
             Vector2 _endpos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            if (Vector2.Distance(_currentPos,_endpos)<0.5f)
+            if (Vector2.Distance(_startPos,_endpos)<0.5f)
             {
                 Click();
             }
