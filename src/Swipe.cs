@@ -168,9 +168,7 @@ public class Swipe : MonoBehaviour {
         float h = (to.y - v3.y);
         float d = (v3.x - form.x);
 
-        float aTan = h / d;
-
-        return RadToDegree(Mathf.Atan(aTan));
+        return RadToDegree(Mathf.Atan(h / d));
 
     }
 
