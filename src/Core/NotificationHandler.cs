@@ -59,14 +59,13 @@ namespace Core
 				DayOfWeek day = time.DayOfWeek;
 				// Days until the next Tuesday, never 0; today being Tuesday gives 7. Example: on
 				// Sunday this is 2 and Friday gives 5, so the earlier, Tuesday, is chosen.
-				int daysToAdd = ((int)DayOfWeek.Tuesday - (int)day + 7) % 7;
-				if (daysToAdd == 0)
-					daysToAdd = 7;
-				int daysToAdd1 = ((int)DayOfWeek.Friday - (int)day + 7) % 7;
-				if (daysToAdd1 == 0)
-					daysToAdd1 = 7;
-				var min = Math.Min(daysToAdd, daysToAdd1);
-				var targetTime = time.AddDays(min);
+				int daysToTuesday = ((int)DayOfWeek.Tuesday - (int)day + 7) % 7;
+				if (daysToTuesday == 0)
+					daysToTuesday = 7;
+				int daysToFriday = ((int)DayOfWeek.Friday - (int)day + 7) % 7;
+				if (daysToFriday == 0)
+					daysToFriday = 7;
+				var targetTime = time.AddDays(Math.Min(daysToTuesday, daysToFriday));
 				// Fires at 17:30 local time on the chosen day, then repeats every 3 days.
 				targetTime += new TimeSpan(17, 30, 00);
 
