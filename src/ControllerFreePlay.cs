@@ -47,12 +47,12 @@ public class ControllerFreePlay : GameController
             // of ten, e.g. best 23 fires at 30, 40, not at 25.
             if (currentCarCount> PlayerPrefs.GetInt(SceneLoaderBase.GetCurrentSceneName()+"Score")&&currentCarCount%10==0)
             {
-                LauchBestScoreEffect();
+                LaunchBestScoreEffect();
             }
         }
     }
 
-    void LauchBestScoreEffect()
+    void LaunchBestScoreEffect()
     {
         // Effects are loaded once and kept in a static list shared by every instance and scene; an
         // empty folder leaves the list empty and Random.Range then indexes an empty list.
