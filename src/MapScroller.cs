@@ -114,7 +114,7 @@ public class MapScroller : MonoBehaviour
     public void SetStartLevel(int _level)
     {
         currentCounter = _level;
-        ResreshInteractableButtons();
+        RefreshInteractableButtons();
         // Example: distanceBetween 5 and _level 2 gives deltaStep -10, so card 2 lands on
         // Point_Center.
         deltaStep = -distanceBetween * _level;
@@ -146,7 +146,7 @@ public class MapScroller : MonoBehaviour
             // Next can run.
             OnNext(list_MapItem[currentCounter]);
         }
-        ResreshInteractableButtons();
+        RefreshInteractableButtons();
     }
 
     void Prev()
@@ -170,14 +170,14 @@ public class MapScroller : MonoBehaviour
         {
 
         }
-        ResreshInteractableButtons();
+        RefreshInteractableButtons();
     }
 
     /// <summary>
     /// At either end only that end's button is disabled; with one card, counter 0 matches first so
     /// ButtonNext stays as it was.
     /// </summary>
-    void ResreshInteractableButtons()
+    void RefreshInteractableButtons()
     {
         if (currentCounter == 0)
         {
