@@ -40,9 +40,9 @@ public static class StaticParams
         {
             img.color = new Color(img.color.r,img.color.g,img.color.b,_colorTarget_a);
         }
-        foreach (Text img in texts)
+        foreach (Text txt in texts)
         {
-            img.color = new Color(img.color.r,img.color.g,img.color.b,_colorTarget_a);;
+            txt.color = new Color(txt.color.r,txt.color.g,txt.color.b,_colorTarget_a);;
         }
     }
     public static void SetColor(this GameObject _go,Color _targetCol)
@@ -61,9 +61,9 @@ public static class StaticParams
         {
             img.color = _targetCol;
         }
-        foreach (Text img in texts)
+        foreach (Text txt in texts)
         {
-            img.color = _targetCol;
+            txt.color = _targetCol;
         }
     }
     /// <summary>
@@ -89,11 +89,11 @@ public static class StaticParams
                 img.color = new Color(img.color.r,img.color.g,img.color.b,_colorTarget_a);
             }
         }
-        foreach (Text img in texts)
+        foreach (Text txt in texts)
         {
-            if(!_list_Exclude.ContainsKey(img.name))
+            if(!_list_Exclude.ContainsKey(txt.name))
             {
-            img.color = new Color(img.color.r,img.color.g,img.color.b,_colorTarget_a);
+            txt.color = new Color(txt.color.r,txt.color.g,txt.color.b,_colorTarget_a);
             ;
             }
         }
@@ -126,9 +126,9 @@ public static class StaticParams
             {
                 img.color = new Color(img.color.r,img.color.g,img.color.b,_a);
             }
-            foreach (Text img in texts)
+            foreach (Text txt in texts)
             {
-                img.color = new Color(img.color.r,img.color.g,img.color.b,_a);;
+                txt.color = new Color(txt.color.r,txt.color.g,txt.color.b,_a);;
             }
             
             yield return new WaitForEndOfFrame();
@@ -160,9 +160,9 @@ public static class StaticParams
                 img.color = Color.Lerp(img.color,_colorTarget, Time.deltaTime * _speed);
                 ;
             }
-            foreach (Text img in texts)
+            foreach (Text txt in texts)
             {
-                img.color = Color.Lerp(img.color,_colorTarget, Time.deltaTime * _speed);
+                txt.color = Color.Lerp(txt.color,_colorTarget, Time.deltaTime * _speed);
                 ;
             }
             
@@ -211,9 +211,9 @@ public static class StaticParams
                     img.color = new Color(img.color.r,img.color.g,img.color.b,_a);
                 }
             }
-            foreach (Text img in list_Texts)
+            foreach (Text txt in list_Texts)
             {
-                img.color = new Color(img.color.r,img.color.g,img.color.b,_a);;
+                txt.color = new Color(txt.color.r,txt.color.g,txt.color.b,_a);;
             }
             
             yield return new WaitForEndOfFrame();
