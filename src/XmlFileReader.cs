@@ -25,14 +25,14 @@ public class XmlFileReader : MonoBehaviour
         // Чтение из XML данных
         xmlDoc.Load(xmlReader);
         // The root element must be named "Params".
-        XmlNodeList inAppNodeList = xmlDoc["Params"].GetElementsByTagName("param");
+        XmlNodeList paramNodes = xmlDoc["Params"].GetElementsByTagName("param");
 
         // читаем пары ключ-значение
-        for (int i = 0; i < inAppNodeList.Count; i++)
+        for (int i = 0; i < paramNodes.Count; i++)
         {
             // A repeated key throws from Dictionary.Add. A missing key or value attribute throws
             // too.
-            list.Add(inAppNodeList[i].Attributes["key"].Value, inAppNodeList[i].Attributes["value"].Value);
+            list.Add(paramNodes[i].Attributes["key"].Value, paramNodes[i].Attributes["value"].Value);
         }
 
         return list;
