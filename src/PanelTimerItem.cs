@@ -30,8 +30,7 @@ public class PanelTimerItem : MonoBehaviour
 
 	public void SetScale(float _scale)
 	{
-		float newP = defSizeDelta.x * _scale;
-		ProgressBar.rectTransform.sizeDelta = new Vector2(newP, defSizeDelta.y);
+		ProgressBar.rectTransform.sizeDelta = new Vector2(defSizeDelta.x * _scale, defSizeDelta.y);
 	}
 
 	public void NullMe()
