@@ -33,7 +33,7 @@ public class LevelParams : MonoBehaviour
 		// A new dictionary each load, so params from a previous level never leak into the next.
 		dict_levelParams = new Dictionary<string, float>();
 		
-		var levelFile = Resources.Load<TextAsset>("Levels/" + _levelFileName.ToString()).text;
+		var levelFile = Resources.Load<TextAsset>("Levels/" + _levelFileName).text;
 		var stringReader = new StringReader(levelFile);
 		// One character is consumed before the XML parser sees the text, so the parser starts from
 		// the second character of the asset.
