@@ -48,7 +48,6 @@ public class Rotor : MonoBehaviour
         list_MapLevelsGroup[currentCounter].LerpColor(0);
 
 
-        float currentEulerAngel = list_MapLevelsGroup[currentCounter].transform.localRotation.eulerAngles.z;
         list_MapLevelsGroup[currentCounter].ButtonsInteractable(false);
 
 
@@ -68,7 +67,6 @@ public class Rotor : MonoBehaviour
         list_MapLevelsGroup[currentCounter].LerpColor(0);
 
 
-        float currentEulerAngel = list_MapLevelsGroup[currentCounter].transform.localRotation.eulerAngles.z;
         list_MapLevelsGroup[currentCounter].ButtonsInteractable(false);
 
 
