@@ -10,19 +10,19 @@ public class ShopTrains : ShopController
 	public override void InitMovePoses()
 	{
 		// Only direct children are scanned, and a missing name leaves that transform null.
-		foreach (var item in GameObject.Find("TrainPoses").transform)
+		foreach (Transform item in GameObject.Find("TrainPoses").transform)
 		{
-			if (((Transform)item).name == "trBefore")
+			if (item.name == "trBefore")
 			{
-                trBefore = item as Transform;
+                trBefore = item;
 			}
-			else if (((Transform)item).name == "trCenter")
+			else if (item.name == "trCenter")
 			{
-                trCenter = item as Transform;
+                trCenter = item;
 			}
-			else if (((Transform)item).name == "trAfter")
+			else if (item.name == "trAfter")
 			{
-                trAfter = item as Transform;
+                trAfter = item;
 			}
 		}
 	}
