@@ -29,13 +29,13 @@ namespace OBTAVEL {
 		public static Canvas CreateCanvas(string nameObj, RenderMode renderMode, out RectTransform rectTransform) {
 			GameObject temp = new GameObject(nameObj);
 			rectTransform = temp.AddComponent<RectTransform>();
-			Canvas Catcanvas = temp.AddComponent<Canvas>();
-			Catcanvas.renderMode = renderMode;
-			CanvasScaler Catdaler = temp.AddComponent<CanvasScaler>();
-			Catdaler.uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
-			Catdaler.screenMatchMode = CanvasScaler.ScreenMatchMode.Expand;
+			Canvas canvas = temp.AddComponent<Canvas>();
+			canvas.renderMode = renderMode;
+			CanvasScaler scaler = temp.AddComponent<CanvasScaler>();
+			scaler.uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
+			scaler.screenMatchMode = CanvasScaler.ScreenMatchMode.Expand;
 			temp.AddComponent<GraphicRaycaster>();
-			return Catcanvas;
+			return canvas;
 		}
 
 		public static RectTransform AddHorizontal(RectTransform parent) {
