@@ -133,22 +133,22 @@ namespace OBTAVEL
                     if (div_index > 0)
                     {
                         // Takes up to 100 characters after the marker.
-                        string versuinLine = pageHTML.Substring(div_index + div.Length, Math.Min(100, pageHTML.Length - div_index - div.Length));
-                        div_index = versuinLine.IndexOf('>');
-                        while (div_index >= 0 && div_index < versuinLine.Length - 1)
+                        string versionLine = pageHTML.Substring(div_index + div.Length, Math.Min(100, pageHTML.Length - div_index - div.Length));
+                        div_index = versionLine.IndexOf('>');
+                        while (div_index >= 0 && div_index < versionLine.Length - 1)
                         {
                             yield return null;
                             // Skips tags until the text after a closing bracket starts with a
                             // digit, which is taken as the version.
-                            if (versuinLine[div_index + 1] == '<' || !Char.IsDigit(versuinLine[div_index + 1]))
+                            if (versionLine[div_index + 1] == '<' || !Char.IsDigit(versionLine[div_index + 1]))
                             {
-                                div_index = versuinLine.IndexOf('>', div_index + 1);
+                                div_index = versionLine.IndexOf('>', div_index + 1);
                             }
                             else
                             {
-                                int div_end = versuinLine.IndexOf('<', div_index + 1);
-                                if (div_end < 0) div_end = versuinLine.Length;
-                                string version_string = versuinLine.Substring(div_index + 1, div_end - div_index - 1);
+                                int div_end = versionLine.IndexOf('<', div_index + 1);
+                                if (div_end < 0) div_end = versionLine.Length;
+                                string version_string = versionLine.Substring(div_index + 1, div_end - div_index - 1);
                                 CompareVersion(version_string);
                                 break;
                             }
