@@ -10,11 +10,11 @@ namespace OBTAVEL.SceneManagement
         /// <summary>
         /// Empty, so no scene is kept awake by this offer.
         /// </summary>
-        private readonly HashSet<string> slepless_scenes = new HashSet<string>();
+        private readonly HashSet<string> sleepless_scenes = new HashSet<string>();
 
         public override HashSet<string> ScenesList()
         {
-            return slepless_scenes;
+            return sleepless_scenes;
         }
     }
 }
