@@ -193,9 +193,9 @@ namespace OBTAVEL {
 
 		public bool IsValidURL() {
 			try {
-				Uri _;
+				Uri uri;
 				// Only absolute well-formed https URLs count as valid.
-				return Uri.TryCreate(identifier, UriKind.Absolute, out _) && _.Scheme == Uri.UriSchemeHttps && _.IsWellFormedOriginalString();
+				return Uri.TryCreate(identifier, UriKind.Absolute, out uri) && uri.Scheme == Uri.UriSchemeHttps && uri.IsWellFormedOriginalString();
 			}
 			catch { return false; }
 		}
