@@ -36,11 +36,11 @@ namespace OBTAVEL.ADS
 			{
 				case AdPosition.Bottom_Centered:
 					banner_xr_top_left_corner.y = Screen.height - ad_size_px.y;
-					banner_xr_top_left_corner.x = (float)Screen.width * 0.5f - ad_size_px.x * 0.5f;
+					banner_xr_top_left_corner.x = Screen.width * 0.5f - ad_size_px.x * 0.5f;
 					break;
 				case AdPosition.Top_Centered:
 					banner_xr_top_left_corner.y = 0;
-					banner_xr_top_left_corner.x = (float)Screen.width * 0.5f - ad_size_px.x * 0.5f;
+					banner_xr_top_left_corner.x = Screen.width * 0.5f - ad_size_px.x * 0.5f;
 					break;
 				case AdPosition.Bottom_Left:
 					banner_xr_top_left_corner.y = Screen.height - ad_size_px.y;
@@ -59,15 +59,15 @@ namespace OBTAVEL.ADS
 					banner_xr_top_left_corner.x = Screen.width - ad_size_px.x;
 					break;
 				case AdPosition.Middle_Centered:
-					banner_xr_top_left_corner.y = (float)Screen.height * 0.5f - ad_size_px.y * 0.5f;
-					banner_xr_top_left_corner.x = (float)Screen.width * 0.5f - ad_size_px.x * 0.5f;
+					banner_xr_top_left_corner.y = Screen.height * 0.5f - ad_size_px.y * 0.5f;
+					banner_xr_top_left_corner.x = Screen.width * 0.5f - ad_size_px.x * 0.5f;
 					break;
 				case AdPosition.Middle_Left:
-					banner_xr_top_left_corner.y = (float)Screen.height * 0.5f - ad_size_px.y * 0.5f;
+					banner_xr_top_left_corner.y = Screen.height * 0.5f - ad_size_px.y * 0.5f;
 					banner_xr_top_left_corner.x = 0;
 					break;
 				case AdPosition.Middle_Right:
-					banner_xr_top_left_corner.y = (float)Screen.height * 0.5f - ad_size_px.y * 0.5f;
+					banner_xr_top_left_corner.y = Screen.height * 0.5f - ad_size_px.y * 0.5f;
 					banner_xr_top_left_corner.x = Screen.width - ad_size_px.x;
 					break;
 			}
@@ -107,7 +107,7 @@ namespace OBTAVEL.ADS
 		{
 			// Long side over short side, so orientation does not matter and the aspect is always
 			// at least 1.
-			float aspect = (float) Mathf.Max(screen_width, screen_height)/Mathf.Min(screen_width, screen_height);
+			float aspect = Mathf.Max(screen_width, screen_height)/Mathf.Min(screen_width, screen_height);
 			BannerProp bp = GetBannerProp(aspect);
 			if (bp != null) { return bp.GetAdSizeOnScreen(ad_size, screen_width, screen_height); }
 			return Vector2.zero;
