@@ -68,7 +68,7 @@ namespace OBTAVEL
             targetLevel = level;
             // Fill width is level over top index; if only one quality level exists the divisor is
             // zero and the float result is NaN.
-            fillProgress.anchorMax = new Vector2((float)targetLevel / (float)levelCount, 1);
+            fillProgress.anchorMax = new Vector2((float)targetLevel / levelCount, 1);
             levelName.text = GetLevelName(targetLevel);
             // Saved on every step, even if the menu is never closed.
             PlayerPrefs.SetInt(settingLevelPref, targetLevel);
