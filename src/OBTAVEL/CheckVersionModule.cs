@@ -27,8 +27,7 @@ namespace OBTAVEL
 
         public static void CheckVersion()
         {
-            var platform = Application.platform;
-            if (platform != RuntimePlatform.Android)
+            if (Application.platform != RuntimePlatform.Android)
                 return;
             // check if has internet connection
             if (Application.internetReachability != NetworkReachability.NotReachable && Utils.HasTimePassed(dataLastCheckVersionPref, 1))
