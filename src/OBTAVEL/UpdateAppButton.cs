@@ -13,8 +13,7 @@ namespace OBTAVEL
     {
         protected void Awake()
         {
-            var platform = Application.platform;
-            if (platform == RuntimePlatform.Android)
+            if (Application.platform == RuntimePlatform.Android)
             {
                 // An update already known from an earlier check keeps the button active; otherwise
                 // it hides and waits for the check.
