@@ -357,9 +357,9 @@ public class GameController : MonoBehaviour {
         dict_levelParams.TryGetValue(Extensions.GetMemberName(() => startPlayCarCount), out floatValue);
         startPlayCarCount = (int)floatValue;
 
-        maxCarsCountInstantiate = EncodeValue(Extensions.GetMemberName(() => maxCarsCountInstantiate));
+        maxCarsCountInstantiate = GetIntParam(Extensions.GetMemberName(() => maxCarsCountInstantiate));
 
-		carSensorLenghtForLevel = EncodeValue (Extensions.GetMemberName (() => carSensorLenghtForLevel));
+		carSensorLenghtForLevel = GetIntParam (Extensions.GetMemberName (() => carSensorLenghtForLevel));
 
 		if (currentGameType == GameType.infinity) {
 
@@ -398,7 +398,7 @@ public class GameController : MonoBehaviour {
     /// A missing key makes TryGetValue write 0 and return, so this gives 0 for an absent parameter.
     /// SetCarSensors treats both 0 and -1000 as "leave the car's own sensor length".
     /// </summary>
-    private int EncodeValue(string param)
+    private int GetIntParam(string param)
     {
 
         float floatValue = -1000;
@@ -983,7 +983,7 @@ public class GameController : MonoBehaviour {
         counterCarsCatched = 0;
         currentGameState = GameState.gameGoing;
 
-        Intersection.ResetAllIntersecrions();
+        Intersection.ResetAllIntersections();
 
 		SoundEffectsController.instance.StopTalkingAndClearQueue ();
 		SoundEffectsController.instance.TalkQueue ("n-22");

@@ -36,7 +36,7 @@ public class Intersection:MonoBehaviour
 
 	void OnEnable()
 	{
-		// Every enabled crossing registers here so ResetAllIntersecrions can reach them all.
+		// Every enabled crossing registers here so ResetAllIntersections can reach them all.
 		list_AllIntersections.Add (this);
 	}
 	void OnDisable()
@@ -159,7 +159,7 @@ public class Intersection:MonoBehaviour
 	}
 	
 	///<summary> На случай накапливания большого количества машин... полностью сбрасываем все перекрёстки</summary>
-    public static void ResetAllIntersecrions()
+    public static void ResetAllIntersections()
 	{
         // All cars are released first and only then the lists are cleared, so no car is left
         // braking with nothing to release it.

@@ -21,7 +21,7 @@ public class MainMenuController : MonoBehaviour
             ButtonLevels = obj_ButtonLevels.GetComponent<Button>();
             ButtonLevels.onClick.AddListener(() =>
             {
-                StartCoroutine(OnButtonLevels(OBTAVEL.Scenes.Map));
+                StartCoroutine(SwitchSceneDelayed(OBTAVEL.Scenes.Map));
             });
         }
         var obj_ButtonFreePlay = GameObject.Find("ButtonFreePlay");
@@ -30,7 +30,7 @@ public class MainMenuController : MonoBehaviour
             ButtonFreePlay = obj_ButtonFreePlay.GetComponent<Button>();
             ButtonFreePlay.onClick.AddListener(() =>
             {
-                StartCoroutine(OnButtonLevels(OBTAVEL.Scenes.MapInfinity));
+                StartCoroutine(SwitchSceneDelayed(OBTAVEL.Scenes.MapInfinity));
             });
         }
         var obj_ButtonShop = GameObject.Find("ButtonShop");
@@ -39,7 +39,7 @@ public class MainMenuController : MonoBehaviour
             ButtonShop = obj_ButtonShop.GetComponent<Button>();
             ButtonShop.onClick.AddListener(() =>
             {
-                StartCoroutine(OnButtonLevels(OBTAVEL.Scenes.ShopTrains));
+                StartCoroutine(SwitchSceneDelayed(OBTAVEL.Scenes.ShopTrains));
             });
         }
 
@@ -48,7 +48,7 @@ public class MainMenuController : MonoBehaviour
     /// <summary>
     /// The 0.2 second wait lets the click sound and animation play before the fade begins.
     /// </summary>
-    IEnumerator OnButtonLevels(OBTAVEL.Scenes target)
+    IEnumerator SwitchSceneDelayed(OBTAVEL.Scenes target)
     {
         yield return new WaitForSeconds(0.2f);
         OBTAVEL.SceneLoader.SwitchToScene(target , OBTAVEL.SceneManagement.TransitionMethod.Fade);

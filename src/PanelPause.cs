@@ -13,7 +13,7 @@ public class PanelPause : MonoBehaviour, IExternalLinkView
 	public static PanelPause instance;
 
 
-	GameObject Panel_GameObj;
+	GameObject Panel_PauseObj;
 	GameObject PanelInfinity;
 
 	Text TextBestScore;
@@ -37,8 +37,8 @@ public class PanelPause : MonoBehaviour, IExternalLinkView
 		{
 			if (item.name == "Panel_PauseObj")
 			{
-				Panel_GameObj = item.gameObject;
-				Panel_GameObj.SetActive(false);
+				Panel_PauseObj = item.gameObject;
+				Panel_PauseObj.SetActive(false);
 			}
 			else if (item.name == "PanelInfinity")
 				PanelInfinity = item.gameObject;
@@ -80,7 +80,7 @@ public class PanelPause : MonoBehaviour, IExternalLinkView
 
 	public void ShowHidePanel(bool isShow)
 	{
-		Panel_GameObj.SetActive(isShow);
+		Panel_PauseObj.SetActive(isShow);
 
 		if (isShow)
 		{

@@ -159,23 +159,23 @@ public class Swipe : MonoBehaviour {
     /// example, (0,0) to (10,10) gives 45, and (0,0) to (-10,10) gives -45. Zero x change gives
     /// ±90, or NaN when y change is also zero.
     /// </summary>
-    public static float GetAngle(Vector3 form, Vector3 to)
+    public static float GetAngle(Vector3 from, Vector3 to)
     {
         Vector3 v3 = Vector3.zero;
         v3.x = to.x;
-        v3.y = form.y;
+        v3.y = from.y;
 
         float h = (to.y - v3.y);
-        float d = (v3.x - form.x);
+        float d = (v3.x - from.x);
 
         return RadToDegree(Mathf.Atan(h / d));
 
     }
 
-    public static float RadToDegree(float radius)
+    public static float RadToDegree(float radians)
     {
         // For example, π radians gives 180.
-        return 180 * radius / Mathf.PI;
+        return 180 * radians / Mathf.PI;
 
     }
 

@@ -5,7 +5,7 @@ using OBTAVEL.SceneManagement;
 namespace RateMePlugin
 {
     [InitializeSceneOffer]
-    public class RateMeOffer : RataMeBaseOffer
+    public class RateMeOffer : RateMeBaseOffer
     {
         private readonly HashSet<string> rate_me_after_end;
 

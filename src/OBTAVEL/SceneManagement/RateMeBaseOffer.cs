@@ -6,7 +6,7 @@ namespace OBTAVEL.SceneManagement {
 	/// After a listed scene, shows the rate-me scene with a dialog until the player rates: rating
 	/// opens the market page; either answer goes on to the scene that was asked for.
 	/// </summary>
-	public abstract class RataMeBaseOffer : SceneOfferBase {
+	public abstract class RateMeBaseOffer : SceneOfferBase {
 		private const string rated_pref = "RateMeDone";
 
 		public override int priority { get { return 60; } }
